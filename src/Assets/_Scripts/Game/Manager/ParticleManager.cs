@@ -1,0 +1,67 @@
+using UnityEngine;
+using Jalraren.Lib.Components;
+using Jalraren.Game.Field.Effect;
+using Jalraren.Game.Field.Character;
+using UniLinq;
+using Jalraren.Lib.Utility;
+using System.Collections.Generic;
+
+namespace Jalraren.Game.Manager
+{
+	public class ParticleManager : SingletonMonoBehaviour<ParticleManager>
+	{
+		// オブジェクトの親
+		[SerializeField] Transform _defaultParent;
+		List<ParticleController> _objects = new List<ParticleController>();
+		
+		// オブジェクトの追加
+		public ParticleController Add( GameObject go, Transform parent = null )
+		{
+			// 親が指定されていればそこにセット
+			if(parent != null){
+				go.transform.parent = parent;
+			}
+			else{
+				go.transform.parent = _defaultParent;
+			}
+			
+			ParticleController chara = go.GetComponent<ParticleController>();
+			if(chara != null){
+				_objects.Add( chara );
+			}
+			
+			return chara;
+		}
+		
+		public ParticleController Add(ParticleController character, Transform parent = null)
+		{
+			return Add(character.gameObject, parent);
+		}
+		
+		public void Remove( GameObject go, bool immediate = false )
+		{
+			// 削除する
+			ParticleController chara = go.GetComponent<ParticleController>();
+			if(chara != null){
+				Remove( chara, immediate );
+			}
+			
+		}
+
+		public void Remove( ParticleController character, bool immediate = false )
+		{
+			// 削除する
+			ParticleController obj = _objects.Where( x => x.Equals( character ) ).FirstOrDefault();
+			if(obj != null){
+				_objects.Remove( obj );
+				
+				if(immediate){
+					Object.DestroyImmediate( obj );
+				}
+				else{
+					Object.Destroy( obj );
+				}
+			}
+		}
+	}
+}
