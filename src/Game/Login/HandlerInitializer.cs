@@ -24,6 +24,7 @@ namespace Jalraren.Lib.Login
             TransactionManager.EndCommunication = EndCommunication;
             TransactionError.ConvertErrorMessage = ConvertErrorMessage;
 			SceneSwitchManager.OnSceneSwitchComplete = SceneSwitchCompleteHandler;
+			HeapManager.DaoFactory = new Jalraren.Dao.Focus2DaoFactory();
         }
 
         public static void ResumeTimeoutHandler()

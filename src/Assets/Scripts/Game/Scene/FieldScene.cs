@@ -65,7 +65,8 @@ namespace Jalraren.Game.Scene
 			Singleton<GameAudioManager>.Instance.SetVolume("ChannelEnemyBurstSE", 0.6f);
 			Singleton<GameAudioManager>.Instance.SetVolume("ChannelBattleBGM", 0.7f);
 
-			var maxTime = 180;
+			var maxTime = PlayerPrefs.GetFloat("LeftTime", 180);
+			PlayerPrefs.DeleteKey("LeftTime");
 			GameObject.Find("HUDDebug").SetActive(false);
 
 			Jalraren.Lib.Utility.Singleton<GameStatus>.Instance.Result.Reset(maxTime, 3);

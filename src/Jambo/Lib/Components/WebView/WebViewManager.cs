@@ -11,7 +11,6 @@ using TeldaRel;
 using TeldaRel.Scene;
 using TeldaRel.Transaction;
 
-using Jalraren.Lib.Utility;
 using Jalraren.Game.Constant;
 using Jalraren.Game.Manager;
 

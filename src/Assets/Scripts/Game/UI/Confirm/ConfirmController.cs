@@ -10,7 +10,7 @@ public class ConfirmController : GameBehaviour
 
 	void Start()
 	{
-		GameObject.Find("Debug").SetActive(false);
+		(_debugMenu = GameObject.Find("Debug")).SetActive(false);
 	}
 
 	public void OnClickGameStart(int difficulty)

@@ -35,6 +35,7 @@ namespace Jalraren.Lib.Utility
 		protected override void Initalize()
 		{
 			_actor.transform.localRotation		= Quaternion.Euler(_initEuler);
+			base.Initalize();
 		}
     }
 }

@@ -37,6 +37,7 @@ namespace Jalraren.Game.Field.Character.Player
             base.Start();
 
             _animationList = GetComponentsInChildren<EasyAnimationController>(true).ToList();
+            isNotDecreaseBomb = PlayerPrefs.GetInt("IsNotDecreaseBomb") == 1;
 
             if(_player == null)
             {

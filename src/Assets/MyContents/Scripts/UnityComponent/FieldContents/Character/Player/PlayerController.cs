@@ -151,6 +151,7 @@ namespace Jalraren.Game.Field.Character.Player
 
         public void Restart()
         {
+            ResetPotistion();
             _canInputControl = true;
             ShotIntervalTime    = 0.034f;
             if(!Singleton<GameStatus>.Instance.Result.IsStopBattle)
@@ -163,7 +164,7 @@ namespace Jalraren.Game.Field.Character.Player
         /// <param name="opponent">ヒットした敵発射物のコライダー</param>
         protected override void OnTriggerEnter2D(Collider2D opponent)
         {
-            if(Status.IsInvicible() || Singleton<GameStatus>.Instance.Result.IsStopBattle)
+            if(Status.IsInvicible() || Singleton<GameStatus>.Instance.Result.IsStopBattle || PlayerPrefs.GetInt("IsInvincible") == 1)
             {
                 return;
             }

@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using System.Linq;
+using DeNA.WebViewPlus.Ui;
+using Jalraren.Game.UI;
+using TeldaRel.Touch;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Focus2.Example
+{
+    /// <summary>
+    /// The host's part that Unity plays for the game: project settings, scenes and resources, then the player's input.
+    /// </summary>
+    public static class Host
+    {
+        /// <summary>Project settings, the registries, and the first scene.</summary>
+        public static void Start()
+        {
+            Screen.SetResolution(640, 1136, false);
+            Application.targetFrameRate = 30;
+            int[][] collide = { new[] { 12, 13 }, new[] { 12, 15 }, new[] { 13, 14 }, new[] { 13, 16 }, new[] { 15, 16 } };
+            for (int a = 0; a < 32; a++)
+                for (int b = a; b < 32; b++)
+                    Physics2D.IgnoreLayerCollision(a, b, !collide.Any(p => (p[0] == a && p[1] == b) || (p[0] == b && p[1] == a)));
+            Scenes.RegisterMenus();
+            Scenes.RegisterGame();
+            EngineHost.LoadScene("loading", false);
+        }
+
+        /// <summary>Plays one line of input.</summary>
+        public static void Do(string line)
+        {
+            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) return;
+            try { Command(words, line); }
+            catch (Exception e) { Debug.LogException(e); }
+        }
+
+        static void Command(string[] words, string line)
+        {
+            switch (words[0])
+            {
+                case "wait": Frames((int)Math.Round(float.Parse(words[1]) * Application.targetFrameRate)); break;
+                case "frames": Frames(int.Parse(words[1])); break;
+                case "click": Click(words[1]); break;
+                case "tap": Active<TapSensor>().First().Tap(); break;
+                case "drag": Drag(float.Parse(words[1]), float.Parse(words[2]), int.Parse(words[3])); break;
+                case "background": EngineHost.ApplicationPause(true); break;
+                case "foreground": EngineHost.ApplicationPause(false); break;
+                case "dismiss": DashboardDialog.DismissAll(); break;
+                case "offline": SakashoServer.Offline = true; break;
+                case "online": SakashoServer.Offline = false; break;
+                case "screen": PrintScreen(); break;
+                default: EngineHost.Output.WriteLine("[host] unknown command: " + line); break;
+            }
+        }
+
+        public static void Frames(int count)
+        {
+            for (int i = 0; i < count; i++) EngineHost.Frame();
+        }
+
+        static T[] Active<T>() where T : Component
+        {
+            return UnityEngine.Object.FindObjectsOfType<T>();
+        }
+
+        static void Click(string name)
+        {
+            var toggle = Active<Toggle>().FirstOrDefault(t => t.name == name);
+            if (toggle != null) { toggle.isOn = !toggle.isOn; return; }
+            var button = Active<Button>().FirstOrDefault(b => b.name == name);
+            if (button == null) { EngineHost.Output.WriteLine("[host] no button " + name); return; }
+            button.onClick.Invoke();
+        }
+
+        static void Drag(float dx, float dy, int steps)
+        {
+            var touch = Active<UGScreenTouch>().First();
+            var data = new PointerEventData(EventSystem.current) { pointerId = 0, position = new Vector2(320, 568) };
+            touch.OnPointerDown(data);
+            touch.OnBeginDrag(data);
+            for (int i = 0; i < steps; i++)
+            {
+                data.delta = new Vector2(dx / steps, dy / steps);
+                data.position += data.delta;
+                touch.OnDrag(data);
+                EngineHost.Frame();
+            }
+            touch.OnEndDrag(data);
+            touch.OnPointerUp(data);
+        }
+
+        /// <summary>Prints the active objects that show something: texts, digits, buttons.</summary>
+        static void PrintScreen()
+        {
+            EngineHost.Output.WriteLine("[screen] scene " + Application.loadedLevelName);
+            foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            {
+                var digits = go.GetComponent<UIDigitsController>();
+                var text = go.GetComponent<Text>();
+                if (digits != null) EngineHost.Output.WriteLine("[screen] " + go.name + " = " + digits.Value);
+                else if (text != null) EngineHost.Output.WriteLine("[screen] " + go.name + " \"" + text.text + "\"");
+                else if (go.GetComponent<Button>() != null) EngineHost.Output.WriteLine("[screen] " + go.name + " (button)");
+            }
+        }
+    }
+
+    static class Program
+    {
+        static void Main(string[] args)
+        {
+            Host.Start();
+            var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+            for (var line = input.ReadLine(); line != null; line = input.ReadLine())
+            {
+                if (!line.TrimStart().StartsWith("#")) EngineHost.Output.WriteLine("> " + line.Trim());
+                Host.Do(line);
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the outside namespaces that the scripts import but use nothing from (TeldaRel parts, CRI, Symphony).
+namespace TeldaRel.Help { }
+namespace TeldaRel.View { }
+namespace TeldaRel.Collections { }
+namespace TeldaRel.Timer.Universal { }
+namespace TeldaRel.AssetBundle.ResourceUtility { }
+namespace CriWare { }
+namespace Symphony.Lib { }
