@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using Jalraren.Game.Common;
 using Jalraren.Game.Scene.Loading;

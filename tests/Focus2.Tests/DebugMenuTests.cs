@@ -1,0 +1,3 @@
+namespace Focus2.Tests
+{
+}
