@@ -93,12 +93,13 @@ namespace Focus2.Example
             touch.OnPointerUp(data);
         }
 
-        /// <summary>Prints the active objects that show something: texts, digits, buttons.</summary>
+        /// <summary>Prints the shown objects (active, not scaled to nothing) that show something: texts, digits, buttons.</summary>
         static void PrintScreen()
         {
             EngineHost.Output.WriteLine("[screen] scene " + Application.loadedLevelName);
             foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>())
             {
+                if (go.transform.lossyScale.x == 0) continue;
                 var digits = go.GetComponent<UIDigitsController>();
                 var text = go.GetComponent<Text>();
                 if (digits != null) EngineHost.Output.WriteLine("[screen] " + go.name + " = " + digits.Value);
