@@ -171,7 +171,6 @@ namespace Focus2.Example
             var player = Build.Add<PlayerController>(go,
                 ("_burstParticleOrigin", EngineHost.Asset(() => Particle("PlayerBurst", false))),
                 ("_maxToutchSensitivity", 30f));
-            Build.Set(player.Status, "_invincibleTime", 7f);
             Shooter(player, shot, 0.034f, new Vector2(-12, 30), new Vector2(12, 30));
             return go;
         }

@@ -102,7 +102,7 @@ namespace Focus2.Example
                 if (go.transform.lossyScale.x == 0) continue;
                 var digits = go.GetComponent<UIDigitsController>();
                 var text = go.GetComponent<Text>();
-                if (digits != null) EngineHost.Output.WriteLine("[screen] " + go.name + " = " + digits.Value);
+                if (digits != null) EngineHost.Output.WriteLine("[screen] " + go.name + " = " + (text != null ? text.text : digits.Value.ToString()));
                 else if (text != null) EngineHost.Output.WriteLine("[screen] " + go.name + " \"" + text.text + "\"");
                 else if (go.GetComponent<Button>() != null) EngineHost.Output.WriteLine("[screen] " + go.name + " (button)");
             }

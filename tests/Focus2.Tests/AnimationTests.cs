@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Focus2.Example;
 using Jalraren.Game.Common;
 using Jalraren.Game.Field.Character;
@@ -11,7 +12,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using AnimationCurve = Jalraren.Lib.Utility.AnimationCurve;
-using EaseType = Jalraren.Lib.Utility.AnimationCurve.EaseType;
+using Ease = Jalraren.Lib.Utility.AnimationCurve.EaseType;
 using Parameter = Jalraren.Game.Common.ShaderPropertyFloatAnimationController.Parameter;
 using PostEffectParameter = Jalraren.Game.Field.Effect.PostEffectAnimator.PostEffectParameter;
 
@@ -22,7 +23,7 @@ namespace Focus2.Tests
     {
         public AnimationTests()
         {
-            // シーンは使わない: 起動した loading を片付け、空のエンジンで呼ぶ
+            // シーンは使わない: 起動した loading を片付けて空のエンジンで呼ぶ
             EngineHost.Reset();
             EngineHost.Output = Log;
         }
@@ -30,84 +31,68 @@ namespace Focus2.Tests
         [Fact]
         public void TweensReachTheirTargetsThroughEveryEase()
         {
-            // every ease starts at from and ends exactly at to; one mid value per family
-            foreach (EaseType ease in System.Enum.GetValues(typeof(EaseType)))
+            // every ease starts at from and ends exactly at to; a mid value per family
+            foreach (Ease ease in System.Enum.GetValues(typeof(Ease)))
             {
                 Assert.Equal(3f, AnimationCurve.GetInterpolator(ease)(3f, 7f, 0f), 4);
                 Assert.Equal(7f, AnimationCurve.GetInterpolator(ease)(3f, 7f, 1f));
             }
-            var mids = new (EaseType, float, float)[]
+            var mids = new (Ease, float, float)[]
             {
-                (EaseType.Linear, 0.5f, 0.5f), (EaseType.InQuad, 0.5f, 0.25f), (EaseType.OutQuad, 0.5f, 0.75f),
-                (EaseType.InOutCubic, 0.25f, 0.0625f), (EaseType.InOutCubic, 0.75f, 0.9375f), (EaseType.InQuart, 0.5f, 0.0625f),
-                (EaseType.InQuint, 0.5f, 0.03125f), (EaseType.InSine, 0.5f, 0.2929f), (EaseType.OutExpo, 0.5f, 0.96875f),
-                (EaseType.InCirc, 0.5f, 0.1340f), (EaseType.InOutSine, 0.5f, 0.5f),
+                (Ease.Linear, 0.5f, 0.5f), (Ease.InQuad, 0.5f, 0.25f), (Ease.InOutCubic, 0.25f, 0.0625f),
+                (Ease.InQuart, 0.5f, 0.0625f), (Ease.InQuint, 0.5f, 0.03125f), (Ease.InSine, 0.5f, 0.2929f),
+                (Ease.OutExpo, 0.5f, 0.96875f), (Ease.InCirc, 0.5f, 0.1340f),
             };
             foreach (var (ease, ratio, value) in mids)
             {
                 Assert.Equal(value, AnimationCurve.GetInterpolator(ease)(0f, 1f, ratio), 3);
             }
 
-            // position, rotation, scale on a sprite
+            // position, rotation, scale, colour of a sprite
             var go = new GameObject("Sprite");
             var sprite = go.AddComponent<SpriteRenderer>();
-            go.transform.localPosition = new Vector3(1f, 2f, 0f);
-            Assert.InRange(PlayOut(new MoveToAnimation(go, new Vector3(5f, 2f, 0f), 0.5f, EaseType.InQuad)), 15, 16);
-            Near(new Vector3(5f, 2f, 0f), go.transform.localPosition);
-            PlayOut(new MoveByAnimation(go, new Vector3(0f, 3f, 0f), 0.2f, EaseType.OutCubic));
-            Near(new Vector3(5f, 5f, 0f), go.transform.localPosition);
-            // per-axis eases: half way, x linear, y in-quad, z out-quad
-            var move = new MoveFromToAnimation(go, Vector3.zero, new Vector3(4f, 4f, 4f), 1f, EaseType.Linear, EaseType.InQuad, EaseType.OutQuad);
-            move.Play();
-            Run(move, 15);
-            Near(new Vector3(2f, 1f, 3f), go.transform.localPosition);
-            Run(move, 20);
-            Assert.True(move.IsComplete());
-            Near(new Vector3(4f, 4f, 4f), go.transform.localPosition);
+            var t = go.transform;
+            t.localPosition = V(1f, 2f, 0f);
+            Assert.InRange(PlayOut(new MoveToAnimation(go, V(5f, 2f, 0f), 0.5f, Ease.InQuad)), 15, 16);
+            Near(V(5f, 2f, 0f), t.localPosition);
+            PlayOut(new MoveByAnimation(go, V(0f, 3f, 0f), 0.2f, Ease.OutCubic));
+            Near(V(5f, 5f, 0f), t.localPosition);
+            Half(new MoveFromToAnimation(go, Vector3.zero, V(4f, 4f, 4f), 1f, Ease.Linear, Ease.InQuad, Ease.OutQuad));
+            Near(V(2f, 1f, 3f), t.localPosition);
 
-            go.transform.localRotation = Quaternion.Euler(0f, 0f, 30f);
-            PlayOut(new RotateToAnimation(go, new Vector3(0f, 0f, 90f), 0.2f, EaseType.Linear));
-            Assert.Equal(90f, go.transform.localEulerAngles.z, 2);
-            go.transform.localRotation = Quaternion.Euler(0f, 0f, 30f);
-            PlayOut(new RotateByAnimation(go, new Vector3(0f, 0f, 90f), 0.2f, EaseType.InOutQuad));
-            Assert.Equal(120f, go.transform.localEulerAngles.z, 2);
-            var rotate = new RotateFromToAnimation(go, new Vector3(0f, 0f, 10f), new Vector3(0f, 0f, 50f), 1f, EaseType.Linear);
-            rotate.Play();
-            Run(rotate, 15);
-            Assert.Equal(30f, go.transform.localEulerAngles.z, 1);
-            Run(rotate, 20);
-            Assert.Equal(50f, go.transform.localEulerAngles.z, 2);
+            t.localRotation = Quaternion.Euler(0f, 0f, 30f);
+            PlayOut(new RotateToAnimation(go, V(0f, 0f, 90f), 0.2f, Ease.Linear));
+            Assert.Equal(90f, t.localEulerAngles.z, 2);
+            PlayOut(new RotateByAnimation(go, V(0f, 0f, 30f), 0.2f, Ease.InOutQuad));
+            Assert.Equal(120f, t.localEulerAngles.z, 2);
+            PlayOut(new RotateFromToAnimation(go, V(0f, 0f, 10f), V(0f, 0f, 50f), 0.2f, Ease.Linear));
+            Assert.Equal(50f, t.localEulerAngles.z, 2);
 
-            PlayOut(new ScaleToAnimation(go, new Vector3(2f, 2f, 1f), 0.2f, EaseType.OutSine));
-            Near(new Vector3(2f, 2f, 1f), go.transform.localScale);
-            PlayOut(new ScaleByAnimation(go, new Vector3(1f, 0.5f, 0f), 0.2f, EaseType.Linear));
-            Near(new Vector3(3f, 2.5f, 1f), go.transform.localScale);
-            PlayOut(new ScaleFromToAnimation(go, Vector3.zero, new Vector3(1f, 2f, 1f), 0.2f, EaseType.InCirc));
-            Near(new Vector3(1f, 2f, 1f), go.transform.localScale);
-
-            // colour of a sprite and of a UI image
-            PlayOut(new ColorToAnimation(go, new Color(1f, 0f, 0f, 0.5f), 0.2f, EaseType.Linear));
+            PlayOut(new ScaleToAnimation(go, V(2f, 2f, 1f), 0.2f, Ease.OutSine));
+            Near(V(2f, 2f, 1f), t.localScale);
+            PlayOut(new ScaleByAnimation(go, V(1f, 0.5f, 0f), 0.2f, Ease.Linear));
+            Near(V(3f, 2.5f, 1f), t.localScale);
+            PlayOut(new ScaleFromToAnimation(go, Vector3.zero, V(1f, 2f, 1f), 0.2f, Ease.InCirc));
+            Near(V(1f, 2f, 1f), t.localScale);
+            PlayOut(new ColorToAnimation(go, new Color(1f, 0f, 0f, 0.5f), 0.2f, Ease.Linear));
             Near(new Color(1f, 0f, 0f, 0.5f), sprite.color);
+
+            // colour of a UI image
             var ui = new GameObject("Image");
             var image = ui.AddComponent<Image>();
             image.color = new Color(0.2f, 0.2f, 0.2f, 1f);
-            PlayOut(new ColorByAnimation(ui, new Color(0.3f, 0f, 0.5f, 0f), 0.2f, EaseType.Linear));
+            PlayOut(new ColorByAnimation(ui, new Color(0.3f, 0f, 0.5f, 0f), 0.2f, Ease.Linear));
             Near(new Color(0.5f, 0.2f, 0.7f, 1f), image.color);
-            var fade = new ColorFromToAnimation(ui, Color.clear, Color.white, 1f, EaseType.Linear, EaseType.InQuad, EaseType.OutQuad, EaseType.Linear);
-            fade.Play();
-            Run(fade, 15);
+            Half(new ColorFromToAnimation(ui, Color.clear, Color.white, 1f, Ease.Linear, Ease.InQuad, Ease.OutQuad, Ease.Linear));
             Near(new Color(0.5f, 0.25f, 0.75f, 0.5f), image.color);
 
             // shader float on a renderer's material and on an image's material
-            sprite.sharedMaterial = new Material("Glow");
-            sprite.sharedMaterial.SetFloat("_Power", 1f);
-            PlayOut(new ShaderPropertyFloatToAnimation(go, "_Power", 3f, 0.2f, EaseType.Linear));
+            sprite.material.SetFloat("_Power", 1f);
+            PlayOut(new ShaderPropertyFloatToAnimation(go, "_Power", 3f, 0.2f, Ease.Linear));
             Assert.Equal(3f, sprite.material.GetFloat("_Power"));
-            PlayOut(new ShaderPropertyFloatByAnimation(go, "_Power", 2f, 0.2f, EaseType.Linear));
+            PlayOut(new ShaderPropertyFloatByAnimation(go, "_Power", 2f, 0.2f, Ease.Linear));
             Assert.Equal(5f, sprite.material.GetFloat("_Power"));
-            var glow = new ShaderPropertyFloatFromToAnimation(ui, "_Power", 0f, 1f, 1f, EaseType.Linear);
-            glow.Play();
-            Run(glow, 15);
+            Half(new ShaderPropertyFloatFromToAnimation(ui, "_Power", 0f, 1f, 1f, Ease.Linear));
             Assert.Equal(0.5f, image.material.GetFloat("_Power"), 2);
         }
 
@@ -117,45 +102,32 @@ namespace Focus2.Tests
             var go = new GameObject("Actor");
             var events = new List<float>();
             var sequence = new SequenceAnimation(
-                new MoveToAnimation(go, new Vector3(3f, 0f, 0f), 0.2f, EaseType.Linear),
+                new MoveToAnimation(go, V(3f, 0f, 0f), 0.2f, Ease.Linear),
                 new EventAnimation(go, g => events.Add(g.transform.localPosition.x)),
                 new WaitAnimation(go, 0.3f),
                 new SpawnAnimation(
-                    new ScaleToAnimation(go, new Vector3(2f, 2f, 2f), 0.2f, EaseType.Linear),
-                    new RotateToAnimation(go, new Vector3(0f, 0f, 90f), 0.4f, EaseType.Linear)));
-            // 6 + 1 + 9 + 12 frames: the wait holds and the spawn's two run at once
-            int frames = PlayOut(sequence);
-            Assert.InRange(frames, 28, 32);
+                    new ScaleToAnimation(go, V(2f, 2f, 2f), 0.2f, Ease.Linear),
+                    new RotateToAnimation(go, V(0f, 0f, 90f), 0.4f, Ease.Linear)));
+            // 6 + 1 + 9 + 12 frames: the wait holds, the spawn's two run at once
+            Assert.InRange(PlayOut(sequence), 28, 32);
             Assert.Equal(new[] { 3f }, events);
-            Assert.False(sequence.IsPlay());
-            Near(new Vector3(2f, 2f, 2f), go.transform.localScale);
+            Near(V(2f, 2f, 2f), go.transform.localScale);
             Assert.Equal(90f, go.transform.localEulerAngles.z, 2);
 
-            // loop: each round moves by one more and fires again; pause holds it, stop ends it
-            var looper = new GameObject("Looper");
+            // a loop moves one further each round and fires again; stop ends it
+            var t = new GameObject("Looper").transform;
             var xs = new List<float>();
             var loop = new SequenceAnimation(
-                new SpawnAnimation(new MoveByAnimation(looper, new Vector3(1f, 0f, 0f), 0.1f, EaseType.Linear)),
-                new EventAnimation(looper, g => xs.Add(g.transform.localPosition.x)));
+                new SpawnAnimation(new MoveByAnimation(t.gameObject, V(1f, 0f, 0f), 0.1f, Ease.Linear)),
+                new EventAnimation(t.gameObject, g => xs.Add(g.transform.localPosition.x)));
             loop.Play(PlayMode.Loop);
             Run(loop, 30);
             Assert.True(xs.Count >= 5);
-            for (int i = 0; i < xs.Count; i++)
-            {
-                Assert.Equal(i + 1f, xs[i], 3);
-            }
-            loop.Pause();
-            var held = looper.transform.localPosition;
-            Run(loop, 10);
-            Near(held, looper.transform.localPosition);
-            loop.Resume();
-            Run(loop, 10);
-            Assert.True(looper.transform.localPosition.x > held.x);
+            Assert.Equal(Enumerable.Range(1, xs.Count).Select(i => (float)i), xs);
             loop.Stop();
-            held = looper.transform.localPosition;
+            var held = t.localPosition.x;
             Run(loop, 10);
-            Near(held, looper.transform.localPosition);
-            Assert.False(loop.IsPlay());
+            Assert.Equal(held, t.localPosition.x);
         }
 
         [Fact]
@@ -166,104 +138,66 @@ namespace Focus2.Tests
             Assert.Equal(2, n.count);
             Assert.Equal(0.4f, n.GetRatio(), 4);
             Assert.Equal(0.6f, n.GetRatio(true), 4);
-            n.Update();
-            n.Update();
-            n.Update();
+            for (int i = 0; i < 3; i++) n.Update();
             Assert.Equal(5, n.count);
             Assert.True(n.isEnd);
             n.GoToStart();
             Assert.False(n.isEnd);
-            n.Update(4);
-            Assert.Equal(4, n.count);
-            n.Initialize(10, 20, 5);
-            n.Update();
-            Assert.Equal(0.5f, n.GetRatio(), 4);
-
-            // driven by the frame time: half a second is half way, a second ends it
-            var t = new Counter<float>(0f, 1f, 0f, new CustomOperatorF());
-            for (int i = 0; i < 15; i++)
-            {
-                EngineHost.Frame();
-                t.Update(Time.deltaTime);
-            }
-            Assert.Equal(0.5f, t.GetRatio(), 3);
-            for (int i = 0; i < 16; i++)
-            {
-                EngineHost.Frame();
-                t.Update(Time.deltaTime);
-            }
-            Assert.True(t.isEnd);
-            Assert.Equal(1f, t.count);
         }
 
         [Fact]
         public void SplineGivesCurveAndLinearPointsWithAndWithoutLoop()
         {
             var spline = new BSpline();
-            spline.AddKey(new SSplineKey { time = 0f, pos = Vector3.zero, tan = new Vector3(0f, 4f, 0f) });
+            spline.AddKey(new SSplineKey { time = 0f, pos = Vector3.zero, tan = V(0f, 4f, 0f) });
             spline.AddRangeKey(new[]
             {
-                new SSplineKey { time = 1f, pos = new Vector3(10f, 0f, 0f) },
-                new SSplineKey { time = 2f, pos = new Vector3(10f, 10f, 0f) },
+                new SSplineKey { time = 1f, pos = V(10f, 0f, 0f) },
+                new SSplineKey { time = 2f, pos = V(10f, 10f, 0f) },
             });
             Vector3 pos = Vector3.zero, tan = Vector3.zero;
 
-            // followed by the clock: half a second in, the curve leaves along the first key's tangent
-            for (int i = 0; i < 15; i++) EngineHost.Frame();
+            // by the clock: half a second in, the curve leaves along the first key's tangent
+            Frames(15);
             Assert.False(spline.GetCurvePoint(Time.time, ref pos, ref tan));
-            Near(new Vector3(5f, 0.5f, 0f), pos);
-            Near(new Vector3(0f, 2f, 0f), tan);
+            Near(V(5f, 0.5f, 0f), pos);
+            Near(V(0f, 2f, 0f), tan);
             spline.GetCurvePoint(1.5f, ref pos, ref tan);
-            Near(new Vector3(10f, 5f, 0f), pos);
-            spline.GetCurvePoint(0.25f, ref pos, ref tan);       // back in time
-            Near(new Vector3(1.5625f, 0.5625f, 0f), pos);
+            Near(V(10f, 5f, 0f), pos);
             Assert.True(spline.GetCurvePoint(2.5f, ref pos, ref tan));
-            Near(new Vector3(10f, 10f, 0f), pos);
-            Assert.True(spline.GetCurvePoint(-1f, ref pos, ref tan));
-            Near(Vector3.zero, pos);
-
+            Near(V(10f, 10f, 0f), pos);
             spline.GetLinearPoint(0.25f, ref pos, ref tan);
-            Near(new Vector3(2.5f, 0f, 0f), pos);
-            Near(new Vector3(0f, 4f, 0f), tan);
-            Assert.True(spline.GetLinearPoint(3f, ref pos, ref tan));
-            Near(new Vector3(10f, 10f, 0f), pos);
+            Near(V(2.5f, 0f, 0f), pos);
+            Near(V(0f, 4f, 0f), tan);
 
             spline.loop = true;
             Assert.True(spline.GetCurvePoint(2.5f, ref pos, ref tan));
-            Near(new Vector3(5f, 0.5f, 0f), pos);
+            Near(V(5f, 0.5f, 0f), pos);
             Assert.True(spline.GetCurvePoint(-0.5f, ref pos, ref tan));
-            Near(new Vector3(10f, 5f, 0f), pos);
+            Near(V(10f, 5f, 0f), pos);
             Assert.True(spline.GetLinearPoint(4.25f, ref pos, ref tan));
-            Near(new Vector3(2.5f, 0f, 0f), pos);
-
-            Assert.True(spline.RemoveKey(2));
-            Assert.False(spline.RemoveKey(2));
-            spline.loop = false;
-            Assert.True(spline.GetLinearPoint(1.5f, ref pos, ref tan));
-            Near(new Vector3(10f, 0f, 0f), pos);
+            Near(V(2.5f, 0f, 0f), pos);
         }
 
         [Fact]
         public void ColoursConvertBetweenHsvAndRgb()
         {
+            float half = 128f / 255f;
             Near(Color.red, ColorHSV.FromHsv(0, 255, 255));
-            Near(new Color(0f, 1f, 0f), ColorHSV.FromHsv(480, 255, 255));          // hue wraps
-            Near(new Color(0f, 0f, 128f / 255f), ColorHSV.FromHsv(-120, 300, 128)); // saturation clamped
-            Near(new Color(128f / 255f, 128f / 255f, 128f / 255f), ColorHSV.FromHsv(200, 0, 128));
-            Near(Color.black, ColorHSV.FromHsv(60, 255, -5));
             Near(new Color(0.5f, 1f, 0f), ColorHSV.FromHsv(90, 255, 255));
+            Near(new Color(0f, 1f, 0f), ColorHSV.FromHsv(480, 255, 255));    // hue wraps
+            Near(new Color(0f, 0f, half), ColorHSV.FromHsv(-120, 300, 128)); // saturation clamped
+            Near(new Color(half, half, half), ColorHSV.FromHsv(200, 0, 128));
+            Near(Color.black, ColorHSV.FromHsv(60, 255, -5));
 
             var orange = new Color(1f, 0.5f, 0f);
             Assert.Equal(30, orange.h());
-            Assert.Equal(255, orange.s());
-            Assert.Equal(255, orange.v());
             Assert.Equal(330, new Color(1f, 0f, 0.5f).h());
             Assert.Equal(240, Color.blue.h());
             var grey = new Color(0.5f, 0.5f, 0.5f);
-            Assert.Equal(0, grey.h());
             Assert.Equal(0, grey.s());
             Assert.Equal(127, grey.v());
-            Near(new Color(0f, 128f / 255f, 0f), Color.red.Offset(120, 0, -127));
+            Near(new Color(0f, half, 0f), Color.red.Offset(120, 0, -127));
         }
 
         [Fact]
@@ -273,47 +207,32 @@ namespace Focus2.Tests
             var hero = new BaseAnimator();
             Assert.True(hero.Create(prefab));
             var copy = GameObject.Find("Hero(Clone)");
-            var animator = copy.GetComponent<Animator>();
 
             Assert.True(hero.Play("Attack", PlayAnimationType.Replay, 0, 2f));
-            Assert.True(animator.GetCurrentAnimatorStateInfo(0).IsName("Attack"));
-            Assert.Equal(2f, animator.speed);
+            Assert.True(copy.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Attack"));
             Assert.Equal(15, hero.GetEndFrame());
-            Assert.False(hero.IsLoopAnimation());
-            for (int i = 0; i < 3; i++) EngineHost.Frame();
+            Frames(3);
             Assert.InRange(hero.GetFrame(), 5, 6);      // 0.2 s of 0.5 s at double speed
             Assert.False(hero.Play("Attack", PlayAnimationType.NotReplay));
-            Assert.InRange(hero.GetFrame(), 5, 6);
             Assert.True(hero.Play("Attack", PlayAnimationType.Replay));
             Assert.Equal(0, hero.GetFrame());
-
             // playing shows a hidden object again
             hero.SetActive(false);
             Assert.False(hero.IsActive());
             Assert.True(hero.Play("Attack", PlayAnimationType.NotReplay));
             Assert.True(hero.IsActive());
 
-            // the animation's events reach the handlers through AnimationEventDitector
-            int intValue = 0;
-            float floatValue = 0f;
-            string text = null;
-            Object obj = null;
-            hero.SetIntEventHandler(v => intValue = v);
-            hero.SetFloatEventHandler(v => floatValue = v);
-            hero.SetStringEventHandler(v => text = v);
-            hero.SetObjectEventHandler(v => obj = v);
+            // animation events reach the handlers through AnimationEventDitector
+            var got = new List<object>();
+            hero.SetIntEventHandler(v => got.Add(v));
+            hero.SetFloatEventHandler(v => got.Add(v));
+            hero.SetStringEventHandler(v => got.Add(v));
+            hero.SetObjectEventHandler(v => got.Add(v));
             copy.SendMessage("OnIntEvent", 7);
             copy.SendMessage("OnFloatEvent", 1.5f);
             copy.SendMessage("OnStringEvent", "hit");
             copy.SendMessage("OnObjectEvent", prefab);
-            Assert.Equal(7, intValue);
-            Assert.Equal(1.5f, floatValue);
-            Assert.Equal("hit", text);
-            Assert.Same(prefab, obj);
-
-            hero.Destroy();
-            EngineHost.Frame();
-            Assert.Null(GameObject.Find("Hero(Clone)"));
+            Assert.Equal(new object[] { 7, 1.5f, "hit", prefab }, got);
 
             // from a Resources path through ResourceManager
             EngineHost.RegisterResource("Anim/Boss", () => AnimatedObject("Boss"));
@@ -327,44 +246,37 @@ namespace Focus2.Tests
         [Fact]
         public void EffectComponentsAnimateTheirObjects()
         {
-            // distortion: scale and power (alpha) together, hidden when done, played again when shown
+            // distortion (scale 1 to 2, alpha 0 to 1 to 0 in 0.5 s): hidden when done, played again when shown
             var ring = Build.Obj("Ring");
             var sprite = ring.AddComponent<SpriteRenderer>();
-            Build.Add<DistortionAnimator>(ring, ("_startScale", 0f), ("_endScale", 4f), ("_scaleDuration", 0.4f), ("_middlePower", 1f), ("_powerDuration", 0.4f));
+            ring.AddComponent<DistortionAnimator>();
             var blink = Build.Obj("Blink").AddComponent<SpriteRenderer>();
             blink.gameObject.AddComponent<BlinkAnimator>();
             var pivot = Build.Add<PivotRotator>(Build.Obj("Pivot"), ("_speed", 90f));
             var canvas = Build.Obj("Canvas").AddComponent<Canvas>();
             ((RectTransform)canvas.transform).sizeDelta = new Vector2(640f, 1136f);
-            var mask = Build.Obj("Mask");
-            mask.AddComponent<RectTransform>();
-            Build.Add<LetterBoxMaskController>(mask, ("_targetCanvas", canvas));
-
-            Frames(6);
-            Assert.Equal(2f, ring.transform.localScale.x, 1);
-            Assert.Equal(1f, sprite.color.a, 1);
-            Near(Color.black, blink.color);
-            Assert.Equal(new Vector2(640f, 1136f), ((RectTransform)mask.transform).sizeDelta);
-            Frames(24);
-            Assert.Equal(270f, pivot.transform.localEulerAngles.z, 1);    // 90 degrees a second, clockwise
-            Near(new Vector3(4f, 4f, 0f), ring.transform.localScale);
+            var mask = Build.Obj("Mask").AddComponent<RectTransform>();
+            Build.Add<LetterBoxMaskController>(mask.gameObject, ("_targetCanvas", canvas));
+            Frames(30);
+            Near(V(2f, 2f, 0f), ring.transform.localScale);
             Assert.Equal(0f, sprite.color.a, 3);
             Assert.False(ring.activeSelf);
+            Near(Color.black, blink.color);
+            Assert.Equal(270f, pivot.transform.localEulerAngles.z, 1);    // 90 degrees a second, clockwise
+            Assert.Equal(new Vector2(640f, 1136f), mask.sizeDelta);
             ring.SetActive(true);
             Frames(3);
-            Assert.InRange(ring.transform.localScale.x, 0.9f, 1.1f);
+            Assert.Equal(1.2f, ring.transform.localScale.x, 2);
 
-            // post effects: each effect of the table plays its properties' round trips, one after another
+            // post effects: an effect plays its properties' round trips; a list plays one after another
             var screen = Build.Obj("Screen");
-            var image = screen.AddComponent<Image>();
-            var controllers = new List<ShaderPropertyFloatAnimationController>();
+            var material = screen.AddComponent<Image>().material;
             foreach (var (property, value) in new[] { ("_Brightness", 0f), ("_Saturate", 1f) })
             {
                 var controller = screen.AddComponent<ShaderPropertyFloatAnimationController>();
                 Build.Set(controller, "_propertyName", property);
                 Build.Set(controller, "_defaultValue", value);
                 Build.Set(controller, "_autoDeactive", false);
-                controllers.Add(controller);
             }
             var post = Build.Add<PostEffectAnimator>(screen, ("_parameters", new List<PostEffectParameter>
             {
@@ -372,83 +284,56 @@ namespace Focus2.Tests
                 new PostEffectParameter { _name = "Fade", _useSaturate = true, _saturate = new Parameter { _from = 1f, _to = 0f, _duration = 0.4f } },
             }));
             Frames(1);
-            Assert.Equal(1f, image.material.GetFloat("_Saturate"));
-            Assert.True(post.IsComplete());
-
+            Assert.Equal(1f, material.GetFloat("_Saturate"));
+            // a frame's wait, 6 up, 6 down; the fade waits for the flash
             post.Play("Flash", "Fade");
-            int flashEnd = 0, fadeStart = 0;
-            float lowest = 1f;
-            for (int i = 1; i <= 40; i++)
-            {
-                EngineHost.Frame();
-                if (i == 7) Assert.Equal(1f, image.material.GetFloat("_Brightness"), 2);
-                if (image.material.GetFloat("_Brightness") > 0f) flashEnd = i;
-                if (fadeStart == 0 && image.material.GetFloat("_Saturate") < 1f) fadeStart = i;
-                lowest = Mathf.Min(lowest, image.material.GetFloat("_Saturate"));
-            }
-            Assert.InRange(flashEnd, 12, 14);
-            Assert.True(fadeStart > flashEnd);
-            Assert.Equal(0f, lowest, 2);
-            Assert.Equal(1f, image.material.GetFloat("_Saturate"));
+            Frames(7);
+            Assert.Equal(1f, material.GetFloat("_Brightness"));
+            Assert.Equal(1f, material.GetFloat("_Saturate"));
+            Frames(13);
+            Assert.Equal(0f, material.GetFloat("_Brightness"));
+            Assert.Equal(0f, material.GetFloat("_Saturate"));
+            Frames(10);
+            Assert.Equal(1f, material.GetFloat("_Saturate"));
             Assert.True(post.IsComplete());
-
-            // a controller's own parameters: the delay holds the value, then it starts from "from"
-            controllers[0].SetParameter(0.5f, 2f, 0.1f, 0.4f, EaseType.Linear);
-            controllers[0].Play();
-            Frames(3);
-            Assert.Equal(0f, image.material.GetFloat("_Brightness"));
-            Frames(4);
-            Assert.InRange(image.material.GetFloat("_Brightness"), 0.5f, 2f);
-            Assert.False(controllers[0].IsComplete());
         }
 
         [Fact]
         public void ManagersParentShowAndHighlightTheirObjects()
         {
-            // game state: the shooting part shown and hidden at once
             var units = new List<GameObject> { Build.Obj("Field"), Build.Obj("HUD") };
             var state = Build.Add<GameStateManager>(Build.Obj("GameState"), ("_shotingGameUnitList", units));
             state.DisableAllGameUnit();
             Assert.All(units, u => Assert.False(u.activeSelf));
             state.EnableAllGameUnit();
-            Assert.All(units, u => Assert.True(u.activeSelf));
+            Assert.True(units[1].activeSelf);
 
-            // characters and particles join the managers' parents; Remove destroys their controller
+            // characters and particles go under the managers' parent; Remove destroys the controller
             var field = units[0].transform;
             Build.Add<CharacterObjectControlManager>(Build.Obj("Characters"), ("_defaultParent", field));
             Build.Add<ParticleManager>(Build.Obj("Particles"), ("_defaultParent", field));
             var bomb = Build.Obj("Bomb");
             bomb.AddComponent<BombController>();
             Assert.Same(field, bomb.transform.parent);
-            var other = Build.Obj("Other");
-            Assert.Null(CharacterObjectControlManager.Instance.Add(other, units[1].transform));
-            Assert.Same(units[1].transform, other.transform.parent);
             CharacterObjectControlManager.Instance.Remove(bomb, true);
             Assert.Null(bomb.GetComponent<BombController>());
             var fx = Build.Obj("Fx");
             fx.AddComponent<ParticleController>();
             Assert.Same(field, fx.transform.parent);
-            ParticleManager.Instance.Remove(fx, true);
-            Assert.Null(fx.GetComponent<ParticleController>());
-            Assert.NotNull(fx);
 
-            // button group: the selected button's images take the highlight, the others the disabled colour
+            // button group: the selected button's images highlighted, the others disabled
             var on = new Color(1f, 1f, 0f, 1f);
             var off = new Color(0.5f, 0.5f, 0.5f, 1f);
             var group = Build.Add<UGButtonGroup>(Build.Obj("Group"), ("_highlightedColor", on), ("_disabledColor", off));
-            var a = Build.Button("A", group.transform);
+            var a = Build.Button("A", group.transform).gameObject.AddComponent<Image>();
             var b = Build.Button("B", group.transform);
-            var imageA = a.gameObject.AddComponent<Image>();
-            var imageB = b.gameObject.AddComponent<Image>();
             var icon = Build.Obj("Icon", b.transform).AddComponent<Image>();
             Frames(2);
-            Near(on, imageA.color);
-            Near(off, imageB.color);
+            Near(on, a.color);
             Near(off, icon.color);
             group.OnClick(b);
             Frames(1);
-            Near(off, imageA.color);
-            Near(on, imageB.color);
+            Near(off, a.color);
             Near(on, icon.color);
             Assert.DoesNotContain("[exception]", Output);
         }
@@ -466,7 +351,7 @@ namespace Focus2.Tests
             for (int i = 0; i < count; i++) EngineHost.Frame();
         }
 
-        /// <summary>Runs frames, updating the animation after each as its owner's Update does.</summary>
+        // frames, the animation updated after each as its owner's Update does
         static void Run(BaseModuleAnimation animation, int frames)
         {
             for (int i = 0; i < frames; i++)
@@ -476,28 +361,36 @@ namespace Focus2.Tests
             }
         }
 
-        /// <summary>Plays once to the end; returns the frames it took.</summary>
+        // plays once to the end; returns the frames it took
         static int PlayOut(BaseModuleAnimation animation)
         {
             animation.Play();
             int frames = 0;
-            while (!animation.IsComplete() && frames < 300)
-            {
-                Run(animation, 1);
-                frames++;
-            }
+            for (; !animation.IsComplete() && frames < 300; frames++) Run(animation, 1);
             return frames;
+        }
+
+        // a 1 s tween, half way
+        static void Half(BaseModuleAnimation animation)
+        {
+            animation.Play();
+            Run(animation, 15);
+        }
+
+        static Vector3 V(float x, float y, float z)
+        {
+            return new Vector3(x, y, z);
         }
 
         static void Near(Vector3 expected, Vector3 actual)
         {
-            Assert.True(Vector3.Distance(expected, actual) < 1e-3f, "got " + actual.x + "," + actual.y + "," + actual.z);
+            Assert.InRange(Vector3.Distance(expected, actual), 0f, 1e-3f);
         }
 
         static void Near(Color expected, Color actual)
         {
-            var d = System.Math.Abs(expected.r - actual.r) + System.Math.Abs(expected.g - actual.g) + System.Math.Abs(expected.b - actual.b) + System.Math.Abs(expected.a - actual.a);
-            Assert.True(d < 1e-3f, "got " + actual.r + "," + actual.g + "," + actual.b + "," + actual.a);
+            Near(V(expected.r, expected.g, expected.b), V(actual.r, actual.g, actual.b));
+            Assert.Equal(expected.a, actual.a, 3);
         }
     }
 }

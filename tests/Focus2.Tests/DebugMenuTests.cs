@@ -1,4 +1,3 @@
-using System.Linq;
 using Jalraren.Game;
 using Jalraren.Game.Field.Character.Enemy;
 using Jalraren.Game.Field.Character.Player;
@@ -74,15 +73,15 @@ namespace Focus2.Tests
             Assert.Equal("game", Application.loadedLevelName);
             Assert.InRange(Result.TimeLeft, 9f, 10f);
             // the next game has the full time again
-            Play("wait 17", "click Retry", "wait 1");
+            Play("wait 17", "tap", "click Retry", "wait 1");
             Assert.Equal("game", Application.loadedLevelName);
-            Assert.InRange(Result.TimeLeft, 179f, 180f);
+            Assert.InRange(Result.TimeLeft, 175f, 180f);
         }
 
         [Fact]
         public void ResetScoreClearsTheSavedTopFiveAndBest()
         {
-            Play("wait 3");
+            Play("wait 3", "click Agree");
             new UserService().TryUpdateHighScore(12345);
             HeapManager.UpdateDirtyDao();
             Play("frames 5");

@@ -215,7 +215,7 @@ namespace Focus2.Tests
             Assert.Contains("[screen] ScoreDigits = " + Result.Score.Value, Output);
             Assert.Contains("[screen] Minute = " + (int)(left / 60), Output);
             Assert.Contains("[screen] Second = " + (int)(left % 60), Output);
-            Assert.Contains("[screen] Hundredths = " + (int)(left * 100), Output);
+            Assert.Contains("[screen] Hundredths = " + ((int)(left * 100) % 100).ToString("D2"), Output);
             Assert.Contains("[screen] BombsLeft = 2", Output);
             Assert.Contains("[screen] HUDPlayerId \"PlayerID:1\"", Output);
         }

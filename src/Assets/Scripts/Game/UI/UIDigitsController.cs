@@ -16,6 +16,12 @@ namespace Jalraren.Game.UI
 
 		private int _value;
 
+		void Awake()
+		{
+			// 初期値を表示
+			Value = _value;
+		}
+
 		/// <summary>
 		/// 表示する値 (負の値は0と表示する)
 		/// </summary>
