@@ -143,6 +143,15 @@ namespace Focus2.Tests
             Assert.True(n.isEnd);
             n.GoToStart();
             Assert.False(n.isEnd);
+
+            // counting down stops at its end
+            var down = new Counter<int>(10, 0, -4, new CustomOperatorN());
+            down.Update();
+            Assert.Equal(6, down.count);
+            down.Update();
+            down.Update();
+            Assert.Equal(0, down.count);
+            Assert.True(down.isEnd);
         }
 
         [Fact]
@@ -240,6 +249,8 @@ namespace Focus2.Tests
             Assert.True(boss.Create("Anim/Boss"));
             Assert.Equal(30, boss.GetEndFrame());
             Assert.True(boss.IsLoopAnimation());
+            Assert.True(boss.Play("Attack", PlayAnimationType.Replay));
+            Assert.True(GameObject.Find("Boss(Clone)").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Attack"));
             Assert.False(new BaseAnimator().Create("Anim/None"));
         }
 

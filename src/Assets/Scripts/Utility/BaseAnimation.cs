@@ -23,7 +23,8 @@ namespace Jalraren.Lib.Utility
         /// </summary>
         public bool Create( string path)
         {
-            _object = SingletonMonoBehaviour<ResourceManager>.Instance.Load<GameObject>( path);
+            var prefab = SingletonMonoBehaviour<ResourceManager>.Instance.Load<GameObject>( path);
+            _object = (prefab == null) ? null : GameObject.Instantiate(prefab);
 
             if( _object == null) {
                 DebugEx.LogError("error:not found path "+path);

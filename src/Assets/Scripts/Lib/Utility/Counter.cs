@@ -39,9 +39,9 @@ namespace Jalraren.Lib.Utility
             {
                 this._count = this._end;
             }
-            else if (_customOperator.Greater(_start, _end) && _customOperator.Less(this._count, _start))
+            else if (_customOperator.Greater(_start, _end) && _customOperator.Less(this._count, _end))
             {
-                this._count = this._start;
+                this._count = this._end;
             }
         }
 

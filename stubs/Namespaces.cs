@@ -1,4 +1,6 @@
-// Stand-in for the outside namespaces that the scripts import but use nothing from (TeldaRel parts, CRI, Symphony).
+// Stand-in for the outside namespaces that the scripts import but use nothing from (Unity, TeldaRel parts, CRI, Symphony).
+namespace UnityEngine.Assertions { }
+namespace UnityEngine.SceneManagement { }
 namespace TeldaRel.Help { }
 namespace TeldaRel.View { }
 namespace TeldaRel.Collections { }
