@@ -76,24 +76,25 @@ namespace Focus2.Example
             button.onClick.Invoke();
         }
 
+        /// <summary>A drag on the screen, delivered as the event system does to the handlers of the touch area.</summary>
         static void Drag(float dx, float dy, int steps)
         {
-            var touch = Active<UGScreenTouch>().First();
+            var area = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().First(b => b is IDragHandler);
             var data = new PointerEventData(EventSystem.current) { pointerId = 0, position = new Vector2(320, 568) };
-            touch.OnPointerDown(data);
-            touch.OnBeginDrag(data);
+            ((IPointerDownHandler)area).OnPointerDown(data);
+            ((IBeginDragHandler)area).OnBeginDrag(data);
             for (int i = 0; i < steps; i++)
             {
                 data.delta = new Vector2(dx / steps, dy / steps);
                 data.position += data.delta;
-                touch.OnDrag(data);
+                ((IDragHandler)area).OnDrag(data);
                 EngineHost.Frame();
             }
-            touch.OnEndDrag(data);
-            touch.OnPointerUp(data);
+            ((IEndDragHandler)area).OnEndDrag(data);
+            ((IPointerUpHandler)area).OnPointerUp(data);
         }
 
-        /// <summary>Prints the shown objects (active, not scaled to nothing) that show something: texts, digits, buttons.</summary>
+        /// <summary>Prints the shown objects (active, not scaled to nothing) that show something: texts, digits (flashing or not), buttons; and how many enemies fly.</summary>
         static void PrintScreen()
         {
             EngineHost.Output.WriteLine("[screen] scene " + Application.loadedLevelName);
@@ -102,10 +103,13 @@ namespace Focus2.Example
                 if (go.transform.lossyScale.x == 0) continue;
                 var digits = go.GetComponent<UIDigitsController>();
                 var text = go.GetComponent<Text>();
-                if (digits != null) EngineHost.Output.WriteLine("[screen] " + go.name + " = " + (text != null ? text.text : digits.Value.ToString()));
+                var flashing = go.GetComponentsInChildren<Animator>().Any(a => a.GetCurrentAnimatorStateInfo(0).IsName("Flash"));
+                if (digits != null) EngineHost.Output.WriteLine("[screen] " + go.name + " = " + (text != null ? text.text : digits.Value.ToString()) + (flashing ? " (flashing)" : ""));
                 else if (text != null) EngineHost.Output.WriteLine("[screen] " + go.name + " \"" + text.text + "\"");
                 else if (go.GetComponent<Button>() != null) EngineHost.Output.WriteLine("[screen] " + go.name + " (button)");
             }
+            var enemies = UnityEngine.Object.FindObjectsOfType<Collider2D>().Count(c => c.gameObject.layer == 13);
+            if (enemies > 0) EngineHost.Output.WriteLine("[screen] enemies " + enemies);
         }
     }
 

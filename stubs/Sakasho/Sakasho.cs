@@ -31,7 +31,6 @@ public class SakashoError
 {
     /// <summary>The HTTP response code; 0 when the server could not be reached.</summary>
     public int ResponseCode { get; private set; }
-    public string ErrorCode { get { return ResponseCode.ToString(); } }
     public string Message { get; private set; }
 
     public SakashoError(int responseCode, string message)

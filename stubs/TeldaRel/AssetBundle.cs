@@ -8,10 +8,7 @@ namespace TeldaRel.AssetBundle
     {
         public AssetBundleInfo(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; private set; }
     }
 
     /// <summary>Called with each bundle once it is fetched.</summary>

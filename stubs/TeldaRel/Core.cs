@@ -41,11 +41,8 @@ namespace TeldaRel
 
     public class NotifyEventArgs<T> : EventArgs
     {
-        public T Value { get; private set; }
-
         public NotifyEventArgs(T value)
         {
-            Value = value;
         }
     }
 

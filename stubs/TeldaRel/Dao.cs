@@ -198,8 +198,6 @@ namespace TeldaRel.Transaction
                 Routine = Call(work, onSuccess);
             }
 
-            public override JobType JobType { get { return JobType.Transaction; } }
-
             private IEnumerator Call(Action work, Action onSuccess)
             {
                 bool answered = false;

@@ -7,25 +7,17 @@ namespace TeldaRel
 {
     public interface IErrorObject
     {
-        string ErrorCode { get; }
-        string ErrorMessage { get; }
     }
 
     public enum JobType
     {
         Normal,
-        Serialize,
-        Async,
-        Wait,
-        Transaction,
         Condition,
     }
 
     /// <summary>A job is an IEnumerator stepped once a frame until it is done.</summary>
     public interface IJob : IEnumerator
     {
-        JobType JobType { get; }
-        bool IsBusy { get; }
         bool IsDone { get; }
         bool IsSuccess { get; }
         IErrorObject ErrorObj { get; }
@@ -122,8 +114,6 @@ namespace TeldaRel
             Routine = RunJobs();
         }
 
-        public override JobType JobType { get { return JobType.Serialize; } }
-
         public void AddJob(IJob job)
         {
             _jobs.Add(job);
@@ -158,8 +148,6 @@ namespace TeldaRel
             Routine = Wait();
         }
 
-        public override JobType JobType { get { return JobType.Async; } }
-
         public T AsyncResult { get; private set; }
 
         private IEnumerator Wait()
@@ -180,8 +168,6 @@ namespace TeldaRel
         {
             Routine = WaitFor(job);
         }
-
-        public override JobType JobType { get { return JobType.Wait; } }
 
         private static IEnumerator WaitFor(IJob job)
         {

@@ -59,22 +59,9 @@ namespace TeldaRel.Transaction
     /// <summary>The handlers a screen gives for its communication.</summary>
     public class TransactionCommunication
     {
-        public readonly Action<TransactionOption> BeginCommunication;
-        public readonly Action<TransactionOption> EndCommunication;
-        public readonly Action<TransactionError> ShowError;
-        public readonly Action<TransactionError, Action, Action> PopRetryDialog;
-        public readonly Action<TransactionError, Action> PopSwallowDialog;
-        public readonly Func<bool> CheckReachability;
-
         public TransactionCommunication(Action<TransactionOption> beginCommunication, Action<TransactionOption> endCommunication, Action<TransactionError> showError,
             Action<TransactionError, Action, Action> popRetryDialog, Action<TransactionError, Action> popSwallowDialog, Func<bool> checkReachability)
         {
-            BeginCommunication = beginCommunication;
-            EndCommunication = endCommunication;
-            ShowError = showError;
-            PopRetryDialog = popRetryDialog;
-            PopSwallowDialog = popSwallowDialog;
-            CheckReachability = checkReachability;
         }
     }
 
@@ -156,8 +143,6 @@ namespace TeldaRel.Transaction
         {
             Routine = Run(txn);
         }
-
-        public override JobType JobType { get { return JobType.Transaction; } }
 
         private IEnumerator Run(ITransactionObject txn)
         {

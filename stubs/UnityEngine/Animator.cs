@@ -34,7 +34,6 @@ namespace UnityEngine
         private RuntimeAnimatorController _controller;
         private float _speed = 1f;
         private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
-        private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
         private readonly HashSet<string> _triggers = new HashSet<string>();
         private readonly Dictionary<State, StateMachineBehaviour[]> _copies = new Dictionary<State, StateMachineBehaviour[]>();
         private State _state;
@@ -61,11 +60,9 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { _bools[name] = value; }
         public bool GetBool(string name) { bool v; return _bools.TryGetValue(name, out v) && v; }
-        public void SetFloat(string name, float value) { _floats[name] = value; }
-        public float GetFloat(string name) { float v; return _floats.TryGetValue(name, out v) ? v : 0f; }
+        public void SetFloat(string name, float value) { }
         // a trigger stays set until a transition uses it
         public void SetTrigger(string name) { _triggers.Add(name); }
-        public void ResetTrigger(string name) { _triggers.Remove(name); }
 
         // Switches at once (exit of the old state, enter of the new one); ignored while inactive or for an unknown state.
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
@@ -100,7 +97,6 @@ namespace UnityEngine
         {
             _state = null;
             _bools.Clear();
-            _floats.Clear();
             _triggers.Clear();
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): Application, Screen and SleepTimeout.
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Application
     {

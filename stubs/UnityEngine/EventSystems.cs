@@ -31,7 +31,6 @@ namespace UnityEngine.EventSystems
         public Vector2 position { get; set; }
         /// <summary>Movement since the last update, in screen pixels.</summary>
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
     }
 
     public interface IEventSystemHandler

@@ -15,7 +15,7 @@ namespace UnityEngine
             public float x, y, r, hx, hy;
         }
 
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
         {
             _ignored[layer1, layer2] = ignore;
             _ignored[layer2, layer1] = ignore;

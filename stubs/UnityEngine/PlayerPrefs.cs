@@ -12,7 +12,6 @@ namespace UnityEngine
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
             public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
-            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
         static Store store;
@@ -50,35 +49,19 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(Data.ints, key, value); }
 
-        public static float GetFloat(string key, float defaultValue = 0f) { return Get(Data.floats, key, defaultValue); }
+        public static float GetFloat(string key, float defaultValue) { return Get(Data.floats, key, defaultValue); }
 
         public static void SetFloat(string key, float value) { Set(Data.floats, key, value); }
-
-        public static string GetString(string key, string defaultValue = "") { return Get(Data.strings, key, defaultValue); }
-
-        public static void SetString(string key, string value) { Set(Data.strings, key, value); }
-
-        public static bool HasKey(string key)
-        {
-            return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key);
-        }
 
         static void Remove(string key)
         {
             Data.ints.Remove(key);
             Data.floats.Remove(key);
-            Data.strings.Remove(key);
         }
 
         public static void DeleteKey(string key)
         {
             Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
             Save();
         }
 

@@ -4,13 +4,11 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random _random = new System.Random();
-        static int _seed;
 
         /// <summary>Setting it restarts the sequence (the same seed gives the same numbers).</summary>
         public static int seed
         {
-            get { return _seed; }
-            set { _seed = value; _random = new System.Random(value); }
+            set { _random = new System.Random(value); }
         }
 
         /// <summary>0..1</summary>

@@ -52,14 +52,6 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        [SerializeField]
-        private Sprite _sprite;
-
-        public Sprite sprite
-        {
-            get { return _sprite; }
-            set { _sprite = value; }
-        }
     }
 
     public class Selectable : MonoBehaviour

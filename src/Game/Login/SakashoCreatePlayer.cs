@@ -9,7 +9,7 @@ namespace Jalraren.Lib.Login
 	/// </summary>
 	public class SakashoCreatePlayer : SakashoTransactionObject
 	{
-		public SakashoCreatePlayer(SakashoTransactionCallback sakashoCallback = null) : base()
+		public SakashoCreatePlayer(SakashoTransactionCallback sakashoCallback) : base()
 		{
 			this.sakashoCallback = sakashoCallback;
 		}

@@ -9,7 +9,7 @@ namespace Jalraren.Lib.Login
 	/// </summary>
 	public class SakashoGetPlayerStatus : SakashoTransactionObject
 	{
-		public SakashoGetPlayerStatus(SakashoTransactionCallback sakashoCallback = null) : base()
+		public SakashoGetPlayerStatus(SakashoTransactionCallback sakashoCallback) : base()
 		{
 			this.sakashoCallback = sakashoCallback;
 		}

@@ -6,11 +6,10 @@ namespace Jalraren.Lib.Components
     public class SakashoGetCommonTemplateURL : SakashoTransactionObject
     {
         public string UrlWithToken { get; private set; }
-        public string Token { get; private set; }
 
         private string templateName;
 
-        public SakashoGetCommonTemplateURL(string templateName, SakashoTransactionCallback sakashoCallback = null) : base()
+        public SakashoGetCommonTemplateURL(string templateName, SakashoTransactionCallback sakashoCallback) : base()
         {
             this.sakashoCallback = sakashoCallback;
             this.templateName = templateName;
@@ -31,7 +30,6 @@ namespace Jalraren.Lib.Components
             var data = base.ParseSakashoResponseCommon(json);
 
             UrlWithToken = (string)data["url_with_token"];
-            Token = (string)data["sss_temporary_token"];
         }
     }
 }
