@@ -94,7 +94,7 @@ namespace Focus2.Example
             ((IPointerUpHandler)area).OnPointerUp(data);
         }
 
-        /// <summary>Prints the shown objects (active, not scaled to nothing) that show something: texts, digits (flashing or not), buttons; and how many enemies fly.</summary>
+        /// <summary>Prints the shown objects (active, not scaled to nothing) that show something: texts, digits (flashing or not), buttons, toggles; and how many enemies fly.</summary>
         static void PrintScreen()
         {
             EngineHost.Output.WriteLine("[screen] scene " + Application.loadedLevelName);
@@ -107,6 +107,7 @@ namespace Focus2.Example
                 if (digits != null) EngineHost.Output.WriteLine("[screen] " + go.name + " = " + (text != null ? text.text : digits.Value.ToString()) + (flashing ? " (flashing)" : ""));
                 else if (text != null) EngineHost.Output.WriteLine("[screen] " + go.name + " \"" + text.text + "\"");
                 else if (go.GetComponent<Button>() != null) EngineHost.Output.WriteLine("[screen] " + go.name + " (button)");
+                else if (go.GetComponent<Toggle>() != null) EngineHost.Output.WriteLine("[screen] " + go.name + (go.GetComponent<Toggle>().isOn ? " (toggle on)" : " (toggle off)"));
             }
             var enemies = UnityEngine.Object.FindObjectsOfType<Collider2D>().Count(c => c.gameObject.layer == 13);
             if (enemies > 0) EngineHost.Output.WriteLine("[screen] enemies " + enemies);
