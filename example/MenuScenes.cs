@@ -72,7 +72,7 @@ namespace Focus2.Example
             var debug = Ui("Debug", canvas).transform;
             DebugToggle("Invincible", debug, false, confirm.OnClickInvincible);
             // on = the bombs decrease (the normal game); clicking it off keeps the bombs
-            DebugToggle("NotDecreaseBomb", debug, true, confirm.OnClickDecreaseBomb);
+            DebugToggle("DecreaseBomb", debug, true, confirm.OnClickDecreaseBomb);
             Build.Button("ResetConsent", debug, confirm.OnClickResetConsent);
             Build.Button("LeftTime10", debug, confirm.OnClickChangeLeftTime);
             Build.Button("ResetScore", debug, confirm.OnClickResetScore);
@@ -160,14 +160,14 @@ namespace Focus2.Example
         {
             var menu = Build.Add<OptionMenuController>(Ui("OptionMenuController", parent));
             Build.Set(menu, "_graphicButtonGroup", ButtonGroup("Graphic", menu.transform, 3, menu.ChangeGraphic));
-            Build.Set(menu, "_bgmButtonGroup", ButtonGroup("BGM", menu.transform, 3, menu.ChangeBGMTheme));
+            Build.Set(menu, "_bgmButtonGroup", ButtonGroup("BGM", menu.transform, 3, menu.ChangeBGMTheme, false));
             Build.Set(menu, "_backgroundButtonGroup", ButtonGroup("BG", menu.transform, 3, menu.ChangeBackgroundTheme));
             Build.Set(menu, "_bombButtonGroup", ButtonGroup("Bomb", menu.transform, 2, menu.ChangeBombPosition));
             return menu.gameObject;
         }
 
-        /// <summary>Buttons NAME1..NAMEcount: each highlights itself in the group and sets the option to its number.</summary>
-        static UGButtonGroup ButtonGroup(string name, Transform parent, int count, UnityAction<int> change)
+        /// <summary>Buttons NAME1..NAMEcount: each sets the option to its number, and highlights itself in the group unless the option does.</summary>
+        static UGButtonGroup ButtonGroup(string name, Transform parent, int count, UnityAction<int> change, bool highlight = true)
         {
             var group = Build.Add<UGButtonGroup>(Ui(name + "Group", parent), ("_highlightedColor", Color.white), ("_disabledColor", new Color(0.5f, 0.5f, 0.5f, 1f)));
             for (int i = 1; i <= count; i++)
@@ -175,7 +175,7 @@ namespace Focus2.Example
                 int value = i;
                 var button = Build.Button(name + i, group.transform);
                 Build.Add<Image>(button.gameObject);
-                button.onClick.AddListener(() => group.OnClick(button));
+                if (highlight) button.onClick.AddListener(() => group.OnClick(button));
                 button.onClick.AddListener(() => change(value));
             }
             return group;

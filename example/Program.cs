@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using DeNA.WebViewPlus.Ui;
+using Jalraren.Game.Field.Character.Player;
 using Jalraren.Game.UI;
 using TeldaRel.Touch;
 using UnityEngine;
@@ -38,14 +39,16 @@ namespace Focus2.Example
             catch (Exception e) { Debug.LogException(e); }
         }
 
+        /// <summary>Plays a command on the scene as drawn: the Starts that are pending run first, as Unity runs them before a scene is first shown.</summary>
         static void Command(string[] words, string line)
         {
+            EngineHost.StartPending();
             switch (words[0])
             {
                 case "wait": Frames((int)Math.Round(float.Parse(words[1]) * Application.targetFrameRate)); break;
                 case "frames": Frames(int.Parse(words[1])); break;
                 case "click": Click(words[1]); break;
-                case "tap": Active<TapSensor>().First().Tap(); break;
+                case "tap": Tap(); break;
                 case "drag": Drag(float.Parse(words[1]), float.Parse(words[2]), int.Parse(words[3])); break;
                 case "background": EngineHost.ApplicationPause(true); break;
                 case "foreground": EngineHost.ApplicationPause(false); break;
@@ -76,6 +79,13 @@ namespace Focus2.Example
             button.onClick.Invoke();
         }
 
+        static void Tap()
+        {
+            var area = Active<TapSensor>().FirstOrDefault();
+            if (area == null) EngineHost.Output.WriteLine("[host] no tap area");
+            else area.Tap();
+        }
+
         /// <summary>A drag on the screen, delivered as the event system does to the handlers of the touch area.</summary>
         static void Drag(float dx, float dy, int steps)
         {
@@ -94,7 +104,7 @@ namespace Focus2.Example
             ((IPointerUpHandler)area).OnPointerUp(data);
         }
 
-        /// <summary>Prints the shown objects (active, not scaled to nothing) that show something: texts, digits (flashing or not), buttons, toggles; and how many enemies fly.</summary>
+        /// <summary>Prints the shown objects (active, not scaled to nothing) that show something: texts, digits (flashing or not), buttons, toggles; where the ship is and how many enemies fly.</summary>
         static void PrintScreen()
         {
             EngineHost.Output.WriteLine("[screen] scene " + Application.loadedLevelName);
@@ -109,6 +119,8 @@ namespace Focus2.Example
                 else if (go.GetComponent<Button>() != null) EngineHost.Output.WriteLine("[screen] " + go.name + " (button)");
                 else if (go.GetComponent<Toggle>() != null) EngineHost.Output.WriteLine("[screen] " + go.name + (go.GetComponent<Toggle>().isOn ? " (toggle on)" : " (toggle off)"));
             }
+            var ship = Active<PlayerController>().FirstOrDefault();
+            if (ship != null) EngineHost.Output.WriteLine("[screen] ship at (" + ship.transform.localPosition.x + ", " + ship.transform.localPosition.y + ")");
             var enemies = UnityEngine.Object.FindObjectsOfType<Collider2D>().Count(c => c.gameObject.layer == 13);
             if (enemies > 0) EngineHost.Output.WriteLine("[screen] enemies " + enemies);
         }

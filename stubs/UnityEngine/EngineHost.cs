@@ -68,6 +68,17 @@ namespace UnityEngine
             (go.isAsset ? assets : scene).Add(go);
         }
 
+        /// <summary>Runs Start on the enabled behaviours that have not started yet, as before a scene is first drawn.</summary>
+        public static void StartPending()
+        {
+            foreach (var b in Behaviours())
+            {
+                if (!b.onEnabled || b.started) continue;
+                b.started = true;
+                Send(b, "Start");
+            }
+        }
+
         /// <summary>One frame: Start, fixed steps, Update, coroutines, animators, LateUpdate, then the destroyed objects go.</summary>
         public static void Frame()
         {
@@ -78,12 +89,7 @@ namespace UnityEngine
             Time.time += dt;
             fixedTime += dt;
             Time.deltaTime = dt;
-            foreach (var b in Behaviours())
-            {
-                if (!b.onEnabled || b.started) continue;
-                b.started = true;
-                Send(b, "Start");
-            }
+            StartPending();
             while (fixedTime >= Time.fixedDeltaTime - 1e-5f)
             {
                 fixedTime -= Time.fixedDeltaTime;

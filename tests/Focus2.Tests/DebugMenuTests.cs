@@ -51,7 +51,7 @@ namespace Focus2.Tests
         public void KeepBombsLeavesTheCount()
         {
             OpenDebugMenu();
-            Play("click NotDecreaseBomb", "click Normal", "wait 1", "click BombRight", "frames 1");
+            Play("click DecreaseBomb", "click Normal", "wait 1", "click BombRight", "frames 1");
             Assert.Contains("[audio] play SE/player_bomb_1", Output);
             Assert.Equal(3, Result.BombsLeft.Value);
         }
