@@ -123,10 +123,6 @@ namespace TeldaRel.Transaction
             {
                 EndCommunication(option);
             }
-            if (txn.Status == TransactionStatus.Error && txn.ErrorObj.CanSwallow)
-            {
-                txn.Swallow();
-            }
             txn.Finish(IsSucceeded(txn));
         }
 

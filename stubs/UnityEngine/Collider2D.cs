@@ -36,7 +36,7 @@ namespace UnityEngine
         }
     }
 
-    // Every collider is treated as a trigger.
+    // Every collider is treated as a trigger; the circle is the only shape the game uses.
     public class Collider2D : Behaviour
     {
         // world centre and lossy scale (product of the localScale of the object and its parents)
@@ -60,10 +60,5 @@ namespace UnityEngine
     public class CircleCollider2D : Collider2D
     {
         public float radius = 0.5f;
-    }
-
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = new Vector2(1, 1);
     }
 }

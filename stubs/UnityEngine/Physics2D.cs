@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Physics2D, the layer matrix and the fixed step (movement, trigger contacts).
+// Stand-in for the Unity engine (UnityEngine): Physics2D, the layer matrix and the fixed step (movement, trigger enter and stay).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -11,8 +11,7 @@ namespace UnityEngine
         private struct Shape
         {
             public Collider2D c;
-            public bool circle;
-            public float x, y, r, hx, hy;
+            public float x, y, r;
         }
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
@@ -42,14 +41,9 @@ namespace UnityEngine
                 float x, y, sx, sy;
                 c.World(out x, out y, out sx, out sy);
                 var circle = c as CircleCollider2D;
-                var box = c as BoxCollider2D;
                 if (circle != null)
                 {
-                    shapes.Add(new Shape { c = c, circle = true, x = x, y = y, r = circle.radius * System.Math.Max(sx, sy) });
-                }
-                else if (box != null)
-                {
-                    shapes.Add(new Shape { c = c, x = x, y = y, hx = box.size.x * sx / 2, hy = box.size.y * sy / 2 });
+                    shapes.Add(new Shape { c = c, x = x, y = y, r = circle.radius * System.Math.Max(sx, sy) });
                 }
             }
 
@@ -77,14 +71,6 @@ namespace UnityEngine
                 Send(p.a, p.b, message);
                 Send(p.b, p.a, message);
             }
-            foreach (var p in before)
-            {
-                if (IndexOf(now, p) < 0)
-                {
-                    Send(p.a, p.b, "OnTriggerExit2D");
-                    Send(p.b, p.a, "OnTriggerExit2D");
-                }
-            }
         }
 
         private static int IndexOf(List<(Collider2D a, Collider2D b)> list, (Collider2D a, Collider2D b) p)
@@ -111,23 +97,8 @@ namespace UnityEngine
 
         private static bool Overlap(Shape a, Shape b)
         {
-            if (!a.circle && b.circle)
-            {
-                return Overlap(b, a);
-            }
             float dx = b.x - a.x, dy = b.y - a.y;
-            if (!a.circle)
-            {
-                return System.Math.Abs(dx) < a.hx + b.hx && System.Math.Abs(dy) < a.hy + b.hy;
-            }
-            if (b.circle)
-            {
-                return dx * dx + dy * dy < (a.r + b.r) * (a.r + b.r);
-            }
-            // circle a against box b: nearest point of the box to the circle's centre
-            dx = System.Math.Clamp(a.x, b.x - b.hx, b.x + b.hx) - a.x;
-            dy = System.Math.Clamp(a.y, b.y - b.hy, b.y + b.hy) - a.y;
-            return dx * dx + dy * dy < a.r * a.r;
+            return dx * dx + dy * dy < (a.r + b.r) * (a.r + b.r);
         }
     }
 }

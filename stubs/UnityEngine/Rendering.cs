@@ -47,22 +47,12 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        /// <summary>The material given by the host (shared between copies).</summary>
-        public Material sharedMaterial;
-        private Material _instance;
+        private Material _material;
 
-        /// <summary>Like Unity, the first get copies the shared material for this renderer alone.</summary>
+        /// <summary>This renderer's own material, made on first use.</summary>
         public Material material
         {
-            get
-            {
-                if (_instance == null)
-                {
-                    _instance = sharedMaterial == null ? new Material("Default-Material") : new Material(sharedMaterial);
-                    sharedMaterial = _instance;
-                }
-                return _instance;
-            }
+            get { return _material ?? (_material = new Material("Default-Material")); }
         }
     }
 

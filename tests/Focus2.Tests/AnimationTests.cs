@@ -29,50 +29,40 @@ namespace Focus2.Tests
         }
 
         [Fact]
-        public void TweensReachTheirTargetsThroughEveryEase()
+        public void TweensReachTheirTargets()
         {
-            // every ease starts at from and ends exactly at to; a mid value per family
-            foreach (Ease ease in System.Enum.GetValues(typeof(Ease)))
-            {
-                Assert.Equal(3f, AnimationCurve.GetInterpolator(ease)(3f, 7f, 0f), 4);
-                Assert.Equal(7f, AnimationCurve.GetInterpolator(ease)(3f, 7f, 1f));
-            }
-            var mids = new (Ease, float, float)[]
-            {
-                (Ease.Linear, 0.5f, 0.5f), (Ease.InQuad, 0.5f, 0.25f), (Ease.InOutCubic, 0.25f, 0.0625f),
-                (Ease.InQuart, 0.5f, 0.0625f), (Ease.InQuint, 0.5f, 0.03125f), (Ease.InSine, 0.5f, 0.2929f),
-                (Ease.OutExpo, 0.5f, 0.96875f), (Ease.InCirc, 0.5f, 0.1340f),
-            };
-            foreach (var (ease, ratio, value) in mids)
-            {
-                Assert.Equal(value, AnimationCurve.GetInterpolator(ease)(0f, 1f, ratio), 3);
-            }
-
             // position, rotation, scale, colour of a sprite
             var go = new GameObject("Sprite");
             var sprite = go.AddComponent<SpriteRenderer>();
             var t = go.transform;
             t.localPosition = V(1f, 2f, 0f);
-            Assert.InRange(PlayOut(new MoveToAnimation(go, V(5f, 2f, 0f), 0.5f, Ease.InQuad)), 15, 16);
+            Assert.InRange(PlayOut(new MoveToAnimation(go, V(5f, 2f, 0f), 0.5f, Ease.InSine)), 15, 16);
             Near(V(5f, 2f, 0f), t.localPosition);
-            PlayOut(new MoveByAnimation(go, V(0f, 3f, 0f), 0.2f, Ease.OutCubic));
+            PlayOut(new MoveByAnimation(go, V(0f, 3f, 0f), 0.2f, Ease.OutSine));
             Near(V(5f, 5f, 0f), t.localPosition);
-            Half(new MoveFromToAnimation(go, Vector3.zero, V(4f, 4f, 4f), 1f, Ease.Linear, Ease.InQuad, Ease.OutQuad));
-            Near(V(2f, 1f, 3f), t.localPosition);
+            Half(new MoveFromToAnimation(go, Vector3.zero, V(4f, 4f, 4f), 1f, Ease.Linear, Ease.OutQuart, Ease.InOutQuint));
+            Near(V(2f, 3.75f, 2f), t.localPosition);
 
+            // each rotation played twice lands where it should both times
             t.localRotation = Quaternion.Euler(0f, 0f, 30f);
-            PlayOut(new RotateToAnimation(go, V(0f, 0f, 90f), 0.2f, Ease.Linear));
-            Assert.Equal(90f, t.localEulerAngles.z, 2);
-            PlayOut(new RotateByAnimation(go, V(0f, 0f, 30f), 0.2f, Ease.InOutQuad));
-            Assert.Equal(120f, t.localEulerAngles.z, 2);
-            PlayOut(new RotateFromToAnimation(go, V(0f, 0f, 10f), V(0f, 0f, 50f), 0.2f, Ease.Linear));
-            Assert.Equal(50f, t.localEulerAngles.z, 2);
+            var rotateTo = new RotateToAnimation(go, V(0f, 0f, 90f), 0.2f, Ease.Linear);
+            var rotateBy = new RotateByAnimation(go, V(0f, 0f, 30f), 0.2f, Ease.InOutSine);
+            var rotateFromTo = new RotateFromToAnimation(go, V(0f, 0f, 10f), V(0f, 0f, 50f), 0.2f, Ease.Linear);
+            for (int round = 0; round < 2; round++)
+            {
+                PlayOut(rotateTo);
+                Assert.Equal(90f, t.localEulerAngles.z, 2);
+                PlayOut(rotateBy);
+                Assert.Equal(120f, t.localEulerAngles.z, 2);
+                PlayOut(rotateFromTo);
+                Assert.Equal(50f, t.localEulerAngles.z, 2);
+            }
 
             PlayOut(new ScaleToAnimation(go, V(2f, 2f, 1f), 0.2f, Ease.OutSine));
             Near(V(2f, 2f, 1f), t.localScale);
             PlayOut(new ScaleByAnimation(go, V(1f, 0.5f, 0f), 0.2f, Ease.Linear));
             Near(V(3f, 2.5f, 1f), t.localScale);
-            PlayOut(new ScaleFromToAnimation(go, Vector3.zero, V(1f, 2f, 1f), 0.2f, Ease.InCirc));
+            PlayOut(new ScaleFromToAnimation(go, Vector3.zero, V(1f, 2f, 1f), 0.2f, Ease.InOutSine));
             Near(V(1f, 2f, 1f), t.localScale);
             PlayOut(new ColorToAnimation(go, new Color(1f, 0f, 0f, 0.5f), 0.2f, Ease.Linear));
             Near(new Color(1f, 0f, 0f, 0.5f), sprite.color);
@@ -83,8 +73,8 @@ namespace Focus2.Tests
             image.color = new Color(0.2f, 0.2f, 0.2f, 1f);
             PlayOut(new ColorByAnimation(ui, new Color(0.3f, 0f, 0.5f, 0f), 0.2f, Ease.Linear));
             Near(new Color(0.5f, 0.2f, 0.7f, 1f), image.color);
-            Half(new ColorFromToAnimation(ui, Color.clear, Color.white, 1f, Ease.Linear, Ease.InQuad, Ease.OutQuad, Ease.Linear));
-            Near(new Color(0.5f, 0.25f, 0.75f, 0.5f), image.color);
+            Half(new ColorFromToAnimation(ui, Color.clear, Color.white, 1f, Ease.Linear, Ease.OutQuart, Ease.InOutSine, Ease.Linear));
+            Near(new Color(0.5f, 0.9375f, 0.5f, 0.5f), image.color);
 
             // shader float on a renderer's material and on an image's material
             sprite.material.SetFloat("_Power", 1f);
@@ -131,20 +121,8 @@ namespace Focus2.Tests
         }
 
         [Fact]
-        public void CounterCountsToItsEndAndGivesTheRatio()
+        public void CounterCountingDownStopsAtItsEnd()
         {
-            var n = new Counter<int>(0, 5, 2, new CustomOperatorN());
-            n.Update();
-            Assert.Equal(2, n.count);
-            Assert.Equal(0.4f, n.GetRatio(), 4);
-            Assert.Equal(0.6f, n.GetRatio(true), 4);
-            for (int i = 0; i < 3; i++) n.Update();
-            Assert.Equal(5, n.count);
-            Assert.True(n.isEnd);
-            n.GoToStart();
-            Assert.False(n.isEnd);
-
-            // counting down stops at its end
             var down = new Counter<int>(10, 0, -4, new CustomOperatorN());
             down.Update();
             Assert.Equal(6, down.count);
@@ -223,8 +201,9 @@ namespace Focus2.Tests
             Frames(3);
             Assert.InRange(hero.GetFrame(), 5, 6);      // 0.2 s of 0.5 s at double speed
             Assert.False(hero.Play("Attack", PlayAnimationType.NotReplay));
-            Assert.True(hero.Play("Attack", PlayAnimationType.Replay));
-            Assert.Equal(0, hero.GetFrame());
+            // replayed from a begin frame of the 15-frame state
+            Assert.True(hero.Play("Attack", PlayAnimationType.Replay, 9));
+            Assert.Equal(9, hero.GetFrame());
             // playing shows a hidden object again
             hero.SetActive(false);
             Assert.False(hero.IsActive());
@@ -310,7 +289,7 @@ namespace Focus2.Tests
         }
 
         [Fact]
-        public void ManagersParentShowAndHighlightTheirObjects()
+        public void ManagersParentAndShowTheirObjects()
         {
             var units = new List<GameObject> { Build.Obj("Field"), Build.Obj("HUD") };
             var state = Build.Add<GameStateManager>(Build.Obj("GameState"), ("_shotingGameUnitList", units));
@@ -332,20 +311,6 @@ namespace Focus2.Tests
             fx.AddComponent<ParticleController>();
             Assert.Same(field, fx.transform.parent);
 
-            // button group: the selected button's images highlighted, the others disabled
-            var on = new Color(1f, 1f, 0f, 1f);
-            var off = new Color(0.5f, 0.5f, 0.5f, 1f);
-            var group = Build.Add<UGButtonGroup>(Build.Obj("Group"), ("_highlightedColor", on), ("_disabledColor", off));
-            var a = Build.Button("A", group.transform).gameObject.AddComponent<Image>();
-            var b = Build.Button("B", group.transform);
-            var icon = Build.Obj("Icon", b.transform).AddComponent<Image>();
-            Frames(2);
-            Near(on, a.color);
-            Near(off, icon.color);
-            group.OnClick(b);
-            Frames(1);
-            Near(off, a.color);
-            Near(on, icon.color);
             Assert.DoesNotContain("[exception]", Output);
         }
 

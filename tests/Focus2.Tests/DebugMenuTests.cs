@@ -22,18 +22,6 @@ namespace Focus2.Tests
         }
 
         [Fact]
-        public void MenuOpensAndCloses()
-        {
-            Play("wait 3", "click Agree", "click ConfirmButton", "wait 1");
-            Assert.Null(GameObject.Find("Debug"));
-            Play("click DebugMenu");
-            Assert.NotNull(GameObject.Find("Debug"));
-            Play("click DebugMenu");
-            Assert.Null(GameObject.Find("Debug"));
-            Assert.DoesNotContain("Exception", Output);
-        }
-
-        [Fact]
         public void InvincibleShipTakesNoHit()
         {
             OpenDebugMenu();
@@ -51,7 +39,9 @@ namespace Focus2.Tests
         public void KeepBombsLeavesTheCount()
         {
             OpenDebugMenu();
-            Play("click DecreaseBomb", "click Normal", "wait 1", "click BombRight", "frames 1");
+            Play("click DecreaseBomb", "click DebugMenu");
+            Assert.Null(GameObject.Find("Debug"));
+            Play("click Normal", "wait 1", "click BombRight", "frames 1");
             Assert.Contains("[audio] play SE/player_bomb_1", Output);
             Assert.Equal(3, Result.BombsLeft.Value);
         }

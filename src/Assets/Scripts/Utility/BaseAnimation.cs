@@ -128,7 +128,7 @@ namespace Jalraren.Lib.Utility
 
             float normalizeFrame = 0.0f;
             if(beginFrame > 0.0f) {
-                normalizeFrame = beginFrame / (old.normalizedTime * Application.targetFrameRate);
+                normalizeFrame = beginFrame / (old.length * Application.targetFrameRate);
                 if( normalizeFrame > 1.0f) {
                     normalizeFrame = 1.0f;
                 }

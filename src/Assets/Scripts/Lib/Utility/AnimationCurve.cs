@@ -15,13 +15,9 @@ namespace Jalraren.Lib.Utility
         public enum EaseType
         {
             Linear = 0,
-            InQuad, OutQuad, InOutQuad,
-            InCubic, OutCubic, InOutCubic,
-            InQuart, OutQuart, InOutQuart,
-            InQuint, OutQuint, InOutQuint,
+            OutQuart,
+            InOutQuint,
             InSine, OutSine, InOutSine,
-            InExpo, OutExpo, InOutExpo,
-            InCirc, OutCirc, InOutCirc,
         }
 
         /// <summary>
@@ -31,27 +27,11 @@ namespace Jalraren.Lib.Utility
         {
             switch (easeType)
             {
-                case EaseType.InQuad: return EaseInQuadInterpolator;
-                case EaseType.OutQuad: return EaseOutQuadInterpolator;
-                case EaseType.InOutQuad: return EaseInOutQuadInterpolator;
-                case EaseType.InCubic: return EaseInCubicInterpolator;
-                case EaseType.OutCubic: return EaseOutCubicInterpolator;
-                case EaseType.InOutCubic: return EaseInOutCubicInterpolator;
-                case EaseType.InQuart: return EaseInQuartInterpolator;
                 case EaseType.OutQuart: return EaseOutQuartInterpolator;
-                case EaseType.InOutQuart: return EaseInOutQuartInterpolator;
-                case EaseType.InQuint: return EaseInQuintInterpolator;
-                case EaseType.OutQuint: return EaseOutQuintInterpolator;
                 case EaseType.InOutQuint: return EaseInOutQuintInterpolator;
                 case EaseType.InSine: return EaseInSineInterpolator;
                 case EaseType.OutSine: return EaseOutSineInterpolator;
                 case EaseType.InOutSine: return EaseInOutSineInterpolator;
-                case EaseType.InExpo: return EaseInExpoInterpolator;
-                case EaseType.OutExpo: return EaseOutExpoInterpolator;
-                case EaseType.InOutExpo: return EaseInOutExpoInterpolator;
-                case EaseType.InCirc: return EaseInCircInterpolator;
-                case EaseType.OutCirc: return EaseOutCircInterpolator;
-                case EaseType.InOutCirc: return EaseInOutCircInterpolator;
                 default: return LinearInterpolator;
             }
         }
@@ -75,32 +55,12 @@ namespace Jalraren.Lib.Utility
 
         public static float LinearInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => t); }
 
-        public static float EaseInQuadInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => Pow(t, 2)); }
-        public static float EaseOutQuadInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => 1f - Pow(1f - t, 2)); }
-        public static float EaseInOutQuadInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => InOut(t, x => Pow(x, 2))); }
-
-        public static float EaseInCubicInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => Pow(t, 3)); }
-        public static float EaseOutCubicInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => 1f - Pow(1f - t, 3)); }
-        public static float EaseInOutCubicInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => InOut(t, x => Pow(x, 3))); }
-
-        public static float EaseInQuartInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => Pow(t, 4)); }
         public static float EaseOutQuartInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => 1f - Pow(1f - t, 4)); }
-        public static float EaseInOutQuartInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => InOut(t, x => Pow(x, 4))); }
 
-        public static float EaseInQuintInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => Pow(t, 5)); }
-        public static float EaseOutQuintInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => 1f - Pow(1f - t, 5)); }
         public static float EaseInOutQuintInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => InOut(t, x => Pow(x, 5))); }
 
         public static float EaseInSineInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => 1f - (float)Math.Cos(t * Math.PI / 2)); }
         public static float EaseOutSineInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => (float)Math.Sin(t * Math.PI / 2)); }
         public static float EaseInOutSineInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => (1f - (float)Math.Cos(t * Math.PI)) / 2f); }
-
-        public static float EaseInExpoInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => t == 0f ? 0f : (float)Math.Pow(2, 10 * t - 10)); }
-        public static float EaseOutExpoInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => 1f - (float)Math.Pow(2, -10 * t)); }
-        public static float EaseInOutExpoInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => InOut(t, x => x == 0f ? 0f : (float)Math.Pow(2, 10 * x - 10))); }
-
-        public static float EaseInCircInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => 1f - (float)Math.Sqrt(1f - t * t)); }
-        public static float EaseOutCircInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => (float)Math.Sqrt(1f - Pow(1f - t, 2))); }
-        public static float EaseInOutCircInterpolator(float from, float to, float ratio) { return Ease(from, to, ratio, t => InOut(t, x => 1f - (float)Math.Sqrt(1f - x * x))); }
     }
 }

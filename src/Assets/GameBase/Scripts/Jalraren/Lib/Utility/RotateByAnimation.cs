@@ -35,7 +35,7 @@ namespace Jalraren.Lib.Utility
 		protected override void Initalize()
 		{
 			_from				= _actor.transform.localRotation;
-			_to					= _by;
+			_to					= _from.eulerAngles + _by;
 		}
     }
 }

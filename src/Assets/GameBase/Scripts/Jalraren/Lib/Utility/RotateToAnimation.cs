@@ -47,7 +47,6 @@ namespace Jalraren.Lib.Utility
 		protected override void Initalize()
 		{
 			_from				= _actor.transform.localRotation;
-			_to                 -= _actor.transform.localEulerAngles;
 		}
 
 		public override void Update()
@@ -56,9 +55,10 @@ namespace Jalraren.Lib.Utility
             base.Update();
 
             float r				= Mathf.Clamp01(_counter.GetRatio( false ));
-			float x				= _interpolator.Invoke( 0f , _to.x , r );
-			float y				= _interpolatorY.Invoke( 0f , _to.y , r );
-			float z				= _interpolatorZ.Invoke( 0f , _to.z , r );
+			Vector3 to			= _to - _from.eulerAngles;
+			float x				= _interpolator.Invoke( 0f , to.x , r );
+			float y				= _interpolatorY.Invoke( 0f , to.y , r );
+			float z				= _interpolatorZ.Invoke( 0f , to.z , r );
 			
 			_transform.localRotation    =  _from * Quaternion.Euler( x ,y ,z );
         }
