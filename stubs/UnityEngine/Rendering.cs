@@ -13,12 +13,6 @@ namespace UnityEngine
             this.name = name;
         }
 
-        public Material(Material source)
-        {
-            name = source.name;
-            _floats = new Dictionary<string, float>(source._floats);
-        }
-
         /// <summary>0 when the property was never set.</summary>
         public float GetFloat(string name)
         {
@@ -52,7 +46,14 @@ namespace UnityEngine
         /// <summary>This renderer's own material, made on first use.</summary>
         public Material material
         {
-            get { return _material ?? (_material = new Material("Default-Material")); }
+            get
+            {
+                if (_material == null)
+                {
+                    _material = new Material("Default-Material");
+                }
+                return _material;
+            }
         }
     }
 
