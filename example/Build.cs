@@ -25,7 +25,8 @@ namespace Focus2.Example
 
         public static T Add<T>(GameObject go, params (string field, object value)[] fields) where T : Component
         {
-            var component = go.GetComponent<T>() ?? go.AddComponent<T>();
+            var component = go.GetComponent<T>();
+            if (component == null) component = go.AddComponent<T>();
             foreach (var (field, value) in fields) Set(component, field, value);
             return component;
         }

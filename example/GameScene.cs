@@ -115,6 +115,9 @@ namespace Focus2.Example
                 var controller = screen.AddComponent<ShaderPropertyFloatAnimationController>();
                 Build.Set(controller, "_propertyName", property);
                 Build.Set(controller, "_defaultValue", value);
+                Build.Set(controller, "_from", value);
+                Build.Set(controller, "_to", value);
+                Build.Set(controller, "_duration", 0.1f);
                 Build.Set(controller, "_autoDeactive", false);
             }
             Build.Add<PostEffectAnimator>(screen, ("_parameters", new List<PostEffectParameter>

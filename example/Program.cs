@@ -91,8 +91,8 @@ namespace Focus2.Example
         {
             var area = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().First(b => b is IDragHandler);
             var data = new PointerEventData(EventSystem.current) { pointerId = 0, position = new Vector2(320, 568) };
-            ((IPointerDownHandler)area).OnPointerDown(data);
-            ((IBeginDragHandler)area).OnBeginDrag(data);
+            (area as IPointerDownHandler)?.OnPointerDown(data);
+            (area as IBeginDragHandler)?.OnBeginDrag(data);
             for (int i = 0; i < steps; i++)
             {
                 data.delta = new Vector2(dx / steps, dy / steps);
@@ -100,8 +100,8 @@ namespace Focus2.Example
                 ((IDragHandler)area).OnDrag(data);
                 EngineHost.Frame();
             }
-            ((IEndDragHandler)area).OnEndDrag(data);
-            ((IPointerUpHandler)area).OnPointerUp(data);
+            (area as IEndDragHandler)?.OnEndDrag(data);
+            (area as IPointerUpHandler)?.OnPointerUp(data);
         }
 
         /// <summary>Prints the shown objects (active, not scaled to nothing) that show something: texts, digits (flashing or not), buttons, toggles; where the ship is and how many enemies fly.</summary>

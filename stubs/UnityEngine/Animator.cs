@@ -74,6 +74,13 @@ namespace UnityEngine
             }
         }
 
+        // As Play, from a time in seconds into the state.
+        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = 0f)
+        {
+            var state = _controller == null ? null : _controller.Find(stateName);
+            Play(stateName, layer, state == null || state.length <= 0f ? 0f : fixedTime / state.length);
+        }
+
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             if (_state != null)

@@ -42,6 +42,13 @@ namespace Focus2.Tests
             Near(V(5f, 5f, 0f), t.localPosition);
             Half(new MoveFromToAnimation(go, Vector3.zero, V(4f, 4f, 4f), 1f, Ease.Linear, Ease.OutQuart, Ease.InOutQuint));
             Near(V(2f, 3.75f, 2f), t.localPosition);
+            // a tween set again for another actor moves that one
+            var other = new GameObject("Other").transform;
+            var move = new MoveToAnimation(go, V(9f, 9f, 0f), 0.2f, Ease.Linear);
+            move.ResetParameter(other.gameObject, V(7f, 0f, 0f), 0.2f, Ease.Linear);
+            PlayOut(move);
+            Near(V(7f, 0f, 0f), other.localPosition);
+            Near(V(2f, 3.75f, 2f), t.localPosition);
 
             // each rotation played twice lands where it should both times
             t.localRotation = Quaternion.Euler(0f, 0f, 30f);
@@ -57,6 +64,13 @@ namespace Focus2.Tests
                 PlayOut(rotateFromTo);
                 Assert.Equal(50f, t.localEulerAngles.z, 2);
             }
+            // the short way across 0 degrees; a target on two axes is reached
+            t.localRotation = Quaternion.Euler(0f, 0f, 350f);
+            Half(new RotateToAnimation(go, V(0f, 0f, 10f), 1f, Ease.Linear));
+            Near(Vector3.up, t.localRotation * Vector3.up);
+            PlayOut(new RotateToAnimation(go, V(40f, 0f, 90f), 0.2f, Ease.Linear));
+            Near(V(40f, 0f, 90f), t.localEulerAngles);
+            t.localRotation = Quaternion.identity;
 
             PlayOut(new ScaleToAnimation(go, V(2f, 2f, 1f), 0.2f, Ease.OutSine));
             Near(V(2f, 2f, 1f), t.localScale);
@@ -201,7 +215,8 @@ namespace Focus2.Tests
             Frames(3);
             Assert.InRange(hero.GetFrame(), 5, 6);      // 0.2 s of 0.5 s at double speed
             Assert.False(hero.Play("Attack", PlayAnimationType.NotReplay));
-            // replayed from a begin frame of the 15-frame state
+            // started from a begin frame of the 15-frame state while the 30-frame one plays
+            Assert.True(hero.Play("Idle", PlayAnimationType.Replay));
             Assert.True(hero.Play("Attack", PlayAnimationType.Replay, 9));
             Assert.Equal(9, hero.GetFrame());
             // playing shows a hidden object again
@@ -266,15 +281,23 @@ namespace Focus2.Tests
                 var controller = screen.AddComponent<ShaderPropertyFloatAnimationController>();
                 Build.Set(controller, "_propertyName", property);
                 Build.Set(controller, "_defaultValue", value);
+                Build.Set(controller, "_from", value);
+                Build.Set(controller, "_to", value);
+                Build.Set(controller, "_duration", 0.1f);
                 Build.Set(controller, "_autoDeactive", false);
             }
+            // a shader property animation plays its own parameters when first shown
+            var glow = Build.Obj("Glow");
+            var glowMaterial = glow.AddComponent<Image>().material;
+            Build.Add<ShaderPropertyFloatAnimationController>(glow, ("_propertyName", "_Glow"), ("_to", 1f), ("_duration", 0.4f));
             var post = Build.Add<PostEffectAnimator>(screen, ("_parameters", new List<PostEffectParameter>
             {
                 new PostEffectParameter { _name = "Flash", _useBrightness = true, _brightness = new Parameter { _from = 0f, _to = 1f, _duration = 0.4f } },
                 new PostEffectParameter { _name = "Fade", _useSaturate = true, _saturate = new Parameter { _from = 1f, _to = 0f, _duration = 0.4f } },
             }));
-            Frames(1);
+            Frames(5);
             Assert.Equal(1f, material.GetFloat("_Saturate"));
+            Assert.Equal(4f / 6, glowMaterial.GetFloat("_Glow"), 3);
             // a frame's wait, 6 up, 6 down; the fade waits for the flash
             post.Play("Flash", "Fade");
             Frames(7);
@@ -298,7 +321,7 @@ namespace Focus2.Tests
             state.EnableAllGameUnit();
             Assert.True(units[1].activeSelf);
 
-            // characters and particles go under the managers' parent; Remove destroys the controller
+            // characters and particles go under the managers' parent; Remove destroys the object
             var field = units[0].transform;
             Build.Add<CharacterObjectControlManager>(Build.Obj("Characters"), ("_defaultParent", field));
             Build.Add<ParticleManager>(Build.Obj("Particles"), ("_defaultParent", field));
@@ -306,10 +329,13 @@ namespace Focus2.Tests
             bomb.AddComponent<BombController>();
             Assert.Same(field, bomb.transform.parent);
             CharacterObjectControlManager.Instance.Remove(bomb, true);
-            Assert.Null(bomb.GetComponent<BombController>());
+            Assert.True(bomb == null);
             var fx = Build.Obj("Fx");
             fx.AddComponent<ParticleController>();
             Assert.Same(field, fx.transform.parent);
+            ParticleManager.Instance.Remove(fx);
+            Frames(1);
+            Assert.True(fx == null);
 
             Assert.DoesNotContain("[exception]", Output);
         }

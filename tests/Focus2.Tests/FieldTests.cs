@@ -80,9 +80,29 @@ namespace Focus2.Tests
             // pushed beyond the edges, it stops 24 units inside (150 more at the bottom)
             Play("drag 3000 0 30", "drag 0 -3000 30");
             Assert.Equal(new Vector3(296f, -394f, 0f), player.transform.localPosition);
+            // a shot with a clip margin flies on until that far past the edge
+            var shot = Object.FindObjectsOfType<BulletController>().First(b => b.gameObject.layer == 14);
+            Build.Set(shot, "_clipMargin", 0.1f);
+            shot.transform.position = new Vector3(300f, 0f, 0f);
+            Host.Frames(1);
+            Assert.True(shot.gameObject.activeSelf);
             // hits and kills are heard (these sounds come a moment later)
             Assert.Contains("[audio] play SE/hit_1", Output);
             Assert.Contains("[audio] play SE/enemy_burst_1", Output);
+        }
+
+        [Fact]
+        public void FlockOfOneFlies()
+        {
+            StartSafeGame();
+            var group = Object.Instantiate(Resources.Load<GameObject>("Prefab/Enemy/Enemy07")).GetComponent<EnemyController>();
+            group.BoidChild = Resources.Load<GameObject>("Prefab/Enemy/Enemy01");
+            group.BoidNum = 1;
+            Play("frames 3");
+            var member = Enemies.Single(e => !e.IsMoveAnimation && !(e is EnemyGroupController));
+            Vector2 velocity = member.GetComponent<Rigidbody2D>().velocity;
+            Assert.False(float.IsNaN(velocity.x) || float.IsNaN(velocity.y));
+            Assert.True(velocity.magnitude > 0f);
         }
 
         [Fact]

@@ -126,14 +126,11 @@ namespace Jalraren.Lib.Utility
                 _animator.speed = speed;
             }
 
-            float normalizeFrame = 0.0f;
+            float beginTime = 0.0f;
             if(beginFrame > 0.0f) {
-                normalizeFrame = beginFrame / (old.length * Application.targetFrameRate);
-                if( normalizeFrame > 1.0f) {
-                    normalizeFrame = 1.0f;
-                }
+                beginTime = (float)beginFrame / Application.targetFrameRate;
             }
-            _animator.Play(name, _layerIndex, normalizeFrame );
+            _animator.PlayInFixedTime(name, _layerIndex, beginTime );
 
             return true;
         }

@@ -10,8 +10,8 @@ namespace Jalraren.Lib.Components
 	{
 		private static T _instance;
 
-		// インスタンスが破棄された時刻
-		private static float _destroyedTime = -1f;
+		// インスタンスが破棄されたフレーム
+		private static int _destroyedFrame = -1;
 
 		public static T Instance
 		{
@@ -25,7 +25,7 @@ namespace Jalraren.Lib.Components
 						_instance = found;
 					}
 					// シーン破棄中(破棄と同じフレーム)は作り直さず、破棄済みのインスタンスを返す
-					else if ((object)_instance == null || _destroyedTime != Time.realtimeSinceStartup)
+					else if ((object)_instance == null || _destroyedFrame != Time.frameCount)
 					{
 						_instance = new GameObject(typeof(T).Name).AddComponent<T>();
 					}
@@ -49,7 +49,7 @@ namespace Jalraren.Lib.Components
 		{
 			if (ReferenceEquals(_instance, this))
 			{
-				_destroyedTime = Time.realtimeSinceStartup;
+				_destroyedFrame = Time.frameCount;
 			}
 		}
 	}

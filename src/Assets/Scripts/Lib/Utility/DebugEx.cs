@@ -33,7 +33,7 @@ namespace Jalraren.Lib.Utility
         [System.Diagnostics.Conditional("DEBUG_LOG")]
         public static void Log(string message, params object[] args)
         {
-            string sendMessage = (args == null || args.Length == 0) ? string.Empty : string.Format(message, args);
+            string sendMessage = (args == null || args.Length == 0) ? message : string.Format(message, args);
             UnityEngine.Debug.Log(sendMessage);
         }
 
@@ -46,7 +46,7 @@ namespace Jalraren.Lib.Utility
         [System.Diagnostics.Conditional("DEBUG_LOG")]
         public static void Log(string message, UnityEngine.Object context, params object[] args)
         {
-            string sendMessage = (args == null || args.Length == 0) ? string.Empty : string.Format(message, args);
+            string sendMessage = (args == null || args.Length == 0) ? message : string.Format(message, args);
             UnityEngine.Debug.Log(sendMessage, context);
         }
 
@@ -68,7 +68,7 @@ namespace Jalraren.Lib.Utility
         [System.Diagnostics.Conditional("DEBUG_LOG")]
         public static void LogWarning(string message, params object[] args)
         {
-            string sendMessage = (args == null || args.Length == 0) ? string.Empty : string.Format(message, args);
+            string sendMessage = (args == null || args.Length == 0) ? message : string.Format(message, args);
             UnityEngine.Debug.LogWarning(sendMessage);
         }
 
@@ -81,7 +81,7 @@ namespace Jalraren.Lib.Utility
         [System.Diagnostics.Conditional("DEBUG_LOG")]
         public static void LogWarning(string message, UnityEngine.Object context, params object[] args)
         {
-            string sendMessage = (args == null || args.Length == 0) ? string.Empty : string.Format(message, args);
+            string sendMessage = (args == null || args.Length == 0) ? message : string.Format(message, args);
             UnityEngine.Debug.LogWarning(sendMessage, context);
         }
 
@@ -103,7 +103,7 @@ namespace Jalraren.Lib.Utility
         [System.Diagnostics.Conditional("DEBUG_LOG")]
         public static void LogError(string message, params object[] args)
         {
-            string sendMessage = (args == null || args.Length == 0) ? string.Empty : string.Format(message, args);
+            string sendMessage = (args == null || args.Length == 0) ? message : string.Format(message, args);
             UnityEngine.Debug.LogError(sendMessage);
         }
 
@@ -116,7 +116,7 @@ namespace Jalraren.Lib.Utility
         [System.Diagnostics.Conditional("DEBUG_LOG")]
         public static void LogError(string message, UnityEngine.Object context, params object[] args)
         {
-            string sendMessage = (args == null || args.Length == 0) ? string.Empty : string.Format(message, args);
+            string sendMessage = (args == null || args.Length == 0) ? message : string.Format(message, args);
             UnityEngine.Debug.LogError(sendMessage, context);
         }
         #endregion

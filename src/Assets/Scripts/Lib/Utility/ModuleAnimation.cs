@@ -83,7 +83,8 @@ namespace Jalraren.Lib.Utility
         public override void Stop()
         {
             base.Stop();
-            this._animationList[this._currentIndex].Stop();
+            if (this._animationList.Count > 0)
+                this._animationList[this._currentIndex].Stop();
         }
 
         public override void Update()
@@ -261,6 +262,7 @@ namespace Jalraren.Lib.Utility
         protected void ResetParameter(GameObject actor, float time, AnimationCurve.EaseType easeType)
         {
             this._actor = actor;
+            this._transform = actor.transform;
             this._time = time;
             this._easeType = easeType;
             this._interpolator = AnimationCurve.GetInterpolator(easeType);

@@ -55,10 +55,10 @@ namespace Jalraren.Game.Manager
 				_objects.Remove( obj );
 				
 				if(immediate){
-					Object.DestroyImmediate( obj );
+					Object.DestroyImmediate( obj.gameObject );
 				}
 				else{
-					Object.Destroy( obj );
+					Object.Destroy( obj.gameObject );
 				}
 			}
 		}

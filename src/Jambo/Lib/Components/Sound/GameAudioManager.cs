@@ -41,6 +41,11 @@ namespace Jalraren.Lib.Components.Sound
 
         private float _counter = 100f;
 
+        /// <summary>
+        /// time of the last interval playing.
+        /// </summary>
+        private float _playedTime = 0f;
+
         #region life cycle
 
         protected override void Awake()
@@ -121,6 +126,7 @@ namespace Jalraren.Lib.Components.Sound
             {
                 yield return null;
             }
+            _counter += Time.time - _playedTime;
             while (_counter < intervalTime)
             {
                 _counter += Time.deltaTime;
@@ -130,6 +136,7 @@ namespace Jalraren.Lib.Components.Sound
             Singleton<DeALAudio>.Instance.Play(bankName, soundEventName, finishCallback);
             _isPlaying = false;
             _counter = 0.0f;
+            _playedTime = Time.time;
         }
 
         /// <summary>
@@ -209,7 +216,7 @@ namespace Jalraren.Lib.Components.Sound
             {
                 yield return null;
             }
-            _currentBGMList.RemoveAt(0);
+            _currentBGMList.Remove(_bgm);
         }
 
 

@@ -45,7 +45,7 @@ namespace Jalraren.Lib.Components
 		}
 		public void DeleteWebDialog(WebViewDialog dialog)
 		{
-			if (webViewDialogList != null || webViewDialogList.Contains(dialog))
+			if (webViewDialogList != null && webViewDialogList.Contains(dialog))
 			{
 				webViewDialogList.Remove(dialog);
 				dialog.Destroy();
@@ -97,6 +97,10 @@ namespace Jalraren.Lib.Components
 						DeleteWebDialog(dialog);
 					};
 				}
+				else
+				{
+					dialog.OnDismiss += (webview) => DeleteWebDialog(dialog);
+				}
 				dialog.SetVisibleReloadButton(false);
 		    		dialog.SetEnableKeyboard(true);
 				dialog.SetLayoutBackgroundColor("#FFFFFFFF");         
@@ -126,6 +130,10 @@ namespace Jalraren.Lib.Components
 						JobManager.Run(delayJob);
 						DeleteWebDialog(dialog);
 					};
+				}
+				else
+				{
+					dialog.OnDismiss += (webview) => DeleteWebDialog(dialog);
 				}
 				dialog.SetVisibleReloadButton(false);
 		    		dialog.SetEnableKeyboard(true);

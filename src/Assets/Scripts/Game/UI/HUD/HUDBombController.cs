@@ -76,7 +76,7 @@ public class HUDBombController : MonoBehaviour
 				var stateInfo = animator.GetCurrentAnimatorStateInfo(0);
 				if( !stateInfo.IsName(VisibleAnimationName) )
 				{
-					animator.Play(VisibleAnimationName, 0, stateInfo.length);
+					animator.Play(VisibleAnimationName, 0, 1f);
 				}
 			}
 		}

@@ -47,6 +47,7 @@ namespace Jalraren.Lib.Utility
 		protected override void Initalize()
 		{
 			_from				= _actor.transform.localRotation;
+			_to					= _from.eulerAngles + new Vector3( Mathf.DeltaAngle( _from.eulerAngles.x, _to.x ), Mathf.DeltaAngle( _from.eulerAngles.y, _to.y ), Mathf.DeltaAngle( _from.eulerAngles.z, _to.z ) );
 		}
 
 		public override void Update()
@@ -60,7 +61,7 @@ namespace Jalraren.Lib.Utility
 			float y				= _interpolatorY.Invoke( 0f , to.y , r );
 			float z				= _interpolatorZ.Invoke( 0f , to.z , r );
 			
-			_transform.localRotation    =  _from * Quaternion.Euler( x ,y ,z );
+			_transform.localRotation    =  Quaternion.Euler( _from.eulerAngles + new Vector3( x ,y ,z ) );
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Jalraren.Game.Field.Character
 
         private void Start()
         {
-            angleZ = transform.localRotation.eulerAngles.z;
+            angleZ = -transform.localRotation.eulerAngles.z;
         }
 
         private void Update()

@@ -99,7 +99,7 @@ namespace Jalraren.Game.Field.Character
 		{
 		}
 
-		protected virtual void OnTriggeExit2D(Collider2D opponent)
+		protected virtual void OnTriggerExit2D(Collider2D opponent)
 		{
 		}
 
@@ -123,9 +123,9 @@ namespace Jalraren.Game.Field.Character
 			point.z = transform.position.z;
 
 			var xMin = -_clipMargin;
-			var xMax = 1f - _clipMargin;
+			var xMax = 1f + _clipMargin;
 			var yMin = -_clipMargin;
-			var yMax = 1f - _clipMargin;
+			var yMax = 1f + _clipMargin;
 		
 			if (point.x <= xMin || point.x >= xMax || point.y <= yMin || point.y >= yMax)
 			{

@@ -43,6 +43,7 @@ namespace Jalraren.Game.Common
 			_anim1 = new ShaderPropertyFloatFromToAnimation(gameObject, _propertyName, _from, _to , durate, _easeType);
 			_anim2 = new ShaderPropertyFloatFromToAnimation(gameObject, _propertyName, _to, _from , durate, _easeType);
 			_animation = new SequenceAnimation(new BaseModuleAnimation[]{ _wait, _anim1, _anim2 });
+			Play();
 		}
 
 		/// <summary>

@@ -457,7 +457,7 @@ namespace Jalraren.Game.Field.Character.Enemy {
             }
 
             _targetPosition = _playerController.CanInputControl ? _player.transform.position : _initPosition;
-            center = (center / (_boidChildren.Length - 1) + _targetPosition) / 2f;
+            center = (center / (_boidChildren.Length - detectCount) + _targetPosition) / 2f;
 
             foreach(GameObject child in _boidChildren) {
                 Vector2 target = (center - child.transform.position).normalized;
