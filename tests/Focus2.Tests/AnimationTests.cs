@@ -70,7 +70,6 @@ namespace Focus2.Tests
             Near(Vector3.up, t.localRotation * Vector3.up);
             PlayOut(new RotateToAnimation(go, V(40f, 0f, 90f), 0.2f, Ease.Linear));
             Near(V(40f, 0f, 90f), t.localEulerAngles);
-            t.localRotation = Quaternion.identity;
 
             PlayOut(new ScaleToAnimation(go, V(2f, 2f, 1f), 0.2f, Ease.OutSine));
             Near(V(2f, 2f, 1f), t.localScale);
