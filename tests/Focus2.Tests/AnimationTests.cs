@@ -18,7 +18,7 @@ using PostEffectParameter = Jalraren.Game.Field.Effect.PostEffectAnimator.PostEf
 
 namespace Focus2.Tests
 {
-    /// <summary>Job 23: the animation library and the small components, called on objects made here.</summary>
+    /// <summary>The animation library and the small components, called on objects made here.</summary>
     public class AnimationTests : GameTest
     {
         public AnimationTests()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Focus2.Tests
 {
-    /// <summary>Job 22: the game's DAO factory builds its three DAOs from list or dictionary data.</summary>
+    /// <summary>The game's DAO factory builds its three DAOs from list or dictionary data.</summary>
     public class DaoTests
     {
         [Fact]

@@ -10,7 +10,7 @@ using Object = UnityEngine.Object;
 
 namespace Focus2.Tests
 {
-    /// <summary>Job 5: the debug menu of the difficulty screen and the effect of each of its switches.</summary>
+    /// <summary>The debug menu of the difficulty screen and the effect of each of its switches.</summary>
     public class DebugMenuTests : GameTest
     {
         GameResult Result => Singleton<GameStatus>.Instance.Result;

@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 
 namespace Focus2.Tests
 {
-    /// <summary>Jobs 6-12: stage, ship control and fire, bomb, hit and respawn, boss and clear, time limit, HUD.</summary>
+    /// <summary>Stage, ship control and fire, bomb, hit and respawn, boss and clear, time limit, HUD.</summary>
     public class FieldTests : GameTest
     {
         GameResult Result => Singleton<GameStatus>.Instance.Result;

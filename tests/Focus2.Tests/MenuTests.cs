@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Focus2.Tests
 {
-    /// <summary>Jobs 1-4, 20, 21: login, terms consent, title menu, difficulty select, error screen, transitions.</summary>
+    /// <summary>Login, terms consent, title menu, difficulty select, error screen, transitions.</summary>
     public class MenuTests : GameTest
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Focus2.Tests
 {
-    /// <summary>Jobs 13, 14, 19: pause, settings, web pages.</summary>
+    /// <summary>Pause, settings, web pages.</summary>
     public class OptionsTests : GameTest
     {
         static GameOption Option => Jalraren.Lib.Utility.Singleton<GameStatus>.Instance.GameOption;

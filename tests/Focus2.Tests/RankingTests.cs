@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Focus2.Tests
 {
-    /// <summary>Job 18: the online ranking of all players' best scores.</summary>
+    /// <summary>The online ranking of all players' best scores.</summary>
     public class RankingTests : GameTest
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Focus2.Tests
 {
-    /// <summary>Jobs 15-17: the result tally, the personal top 5 with saving, retry and back to title.</summary>
+    /// <summary>The result tally, the personal top 5 with saving, retry and back to title.</summary>
     public class ResultTests : GameTest
     {
         static GameResult Result => Jalraren.Lib.Utility.Singleton<GameStatus>.Instance.Result;
