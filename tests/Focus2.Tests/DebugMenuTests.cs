@@ -28,7 +28,7 @@ namespace Focus2.Tests
             Play("click Invincible", "click Normal", "wait 2");
             var player = Object.FindObjectOfType<PlayerController>();
             // past the ship's start invincibility, into an enemy
-            player.Status.SetInvicible(0f);
+            player.Status.SetInvincible(0f);
             player.transform.position = Object.FindObjectsOfType<EnemyController>()[0].transform.position;
             Play("wait 1");
             Assert.Equal(0, Result.DeadCount.Value);

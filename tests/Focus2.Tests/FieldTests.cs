@@ -31,7 +31,7 @@ namespace Focus2.Tests
         PlayerController StartSafeGame()
         {
             StartGame();
-            Player.Status.SetInvicible(1000f);
+            Player.Status.SetInvincible(1000f);
             return Player;
         }
 
@@ -140,7 +140,7 @@ namespace Focus2.Tests
             Play("wait 1");
             var player = Player;
             // the ship starts invincible; end that, then fly it into an enemy
-            player.Status.SetInvicible(0f);
+            player.Status.SetInvincible(0f);
             player.transform.position = Enemies[0].transform.position;
             Play("frames 1");
             Assert.Equal(1, Result.DeadCount.Value);
@@ -151,7 +151,7 @@ namespace Focus2.Tests
             Assert.Equal(1f, Time.timeScale);
             Assert.True(player.CanInputControl);
             // invincible for 7 s: another enemy does nothing
-            Assert.True(player.Status.IsInvicible());
+            Assert.True(player.Status.IsInvincible());
             player.transform.position = Enemies[0].transform.position;
             Play("wait 1");
             Assert.Equal(1, Result.DeadCount.Value);

@@ -13,7 +13,7 @@ namespace Jalraren.Lib.Utility
         private int _layerIndex;            //レイヤーの番号
         private GameObject _object;
         private Animator _animator;
-        private AnimationEventDitector _animationEventDitecotr;
+        private AnimationEventDitector _animationEventDetector;
         public BaseAnimator ()
         {
         }
@@ -31,7 +31,7 @@ namespace Jalraren.Lib.Utility
                 return false;
             }
             _animator = _object.GetComponent<Animator>();
-            _animationEventDitecotr =  _object.GetComponent<AnimationEventDitector>();
+            _animationEventDetector =  _object.GetComponent<AnimationEventDitector>();
 
             return true;
         }
@@ -43,7 +43,7 @@ namespace Jalraren.Lib.Utility
         {
             _object = GameObject.Instantiate(go) as GameObject;
             _animator = _object.GetComponent<Animator>();
-            _animationEventDitecotr =  _object.GetComponent<AnimationEventDitector>();
+            _animationEventDetector =  _object.GetComponent<AnimationEventDitector>();
 
             return true;
         }
@@ -139,24 +139,24 @@ namespace Jalraren.Lib.Utility
         /// 整数型の通知
         /// </summary>
         public void SetIntEventHandler( AnimationEventDitector.OnIntEventHandler handler) {
-            if(_animationEventDitecotr != null) {
-                _animationEventDitecotr.onIntEvent = handler;
+            if(_animationEventDetector != null) {
+                _animationEventDetector.onIntEvent = handler;
             }
         }
         /// <summary>
         /// 小数の通知
         /// </summary>
         public void SetFloatEventHandler( AnimationEventDitector.OnFloatEventHandler handler) {
-            if(_animationEventDitecotr != null) {
-                _animationEventDitecotr.onFloatEvent = handler;
+            if(_animationEventDetector != null) {
+                _animationEventDetector.onFloatEvent = handler;
             }
         }
         /// <summary>
         /// 文字列の通知
         /// </summary>
         public void SetStringEventHandler( AnimationEventDitector.OnStringEventHandler handler) {
-            if(_animationEventDitecotr != null) {
-                _animationEventDitecotr.onStringEvent = handler;
+            if(_animationEventDetector != null) {
+                _animationEventDetector.onStringEvent = handler;
             }
         }
 
@@ -164,8 +164,8 @@ namespace Jalraren.Lib.Utility
         /// オブジェクト型の通知
         /// </summary>
         public void SetObjectEventHandler( AnimationEventDitector.OnObjectEventHandler handler) {
-            if(_animationEventDitecotr != null) {
-                _animationEventDitecotr.onObjectEvent = handler;
+            if(_animationEventDetector != null) {
+                _animationEventDetector.onObjectEvent = handler;
             }
         }
 

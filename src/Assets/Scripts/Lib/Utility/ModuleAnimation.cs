@@ -274,7 +274,7 @@ namespace Jalraren.Lib.Utility
         /// </summary>
         public override bool IsComplete() { return this._counter.isEnd; }
 
-        protected virtual void Initalize() { }
+        protected virtual void Initialize() { }
 
         /// <summary>
         /// 再生
@@ -283,7 +283,7 @@ namespace Jalraren.Lib.Utility
         {
             base.Play(mode);
             this._counter.GoToStart();
-            Initalize();
+            Initialize();
         }
 
         /// <summary>

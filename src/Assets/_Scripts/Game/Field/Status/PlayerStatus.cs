@@ -7,15 +7,15 @@ namespace Jalraren.Game.Field.Status
 	{
 		[SerializeField] float _invincibleTime;
 				
-		public float InvicibleTime{ get{ return _invincibleTime; } }
+		public float InvincibleTime{ get{ return _invincibleTime; } }
 		
-		public void SetInvicible( float effectTime )
+		public void SetInvincible( float effectTime )
 		{
 			effectTime = Mathf.Max( 0.0f, effectTime );
 			_invincibleTime = effectTime;
 		}
 		
-		public bool IsInvicible()
+		public bool IsInvincible()
 		{
 			return _invincibleTime > 0.0f;
 		}

@@ -90,10 +90,10 @@ namespace Jalraren.Game.Field.Character
 
 			var width = 640f;
 			var height = 1136f;
-			var widthHelf = width * 0.5f;
-			var heightHelf = height * 0.5f;
-			var xn = (_currentPosition.x + widthHelf) / width;
-			var xy = (_currentPosition.y + heightHelf) / height;
+			var widthHalf = width * 0.5f;
+			var heightHalf = height * 0.5f;
+			var xn = (_currentPosition.x + widthHalf) / width;
+			var xy = (_currentPosition.y + heightHalf) / height;
 
 			var rx = ((AnimationCurve.LinearInterpolator(1f, 0f, xn) - 0.5f) * 2f) * _horizontalSlope;
 			var ry = ((AnimationCurve.LinearInterpolator(1f, 0f, xy) - 0.5f) * 2f) * _verticalSlope;

@@ -33,7 +33,7 @@ namespace Jalraren.Lib.Utility
 			_by			    	= by;
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_from				= GetWidgetColor();
 			_to					= _from + _by;

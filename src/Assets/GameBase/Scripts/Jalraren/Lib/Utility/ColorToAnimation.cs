@@ -90,7 +90,7 @@ namespace Jalraren.Lib.Utility
 			}
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_from				= GetWidgetColor();
 		}

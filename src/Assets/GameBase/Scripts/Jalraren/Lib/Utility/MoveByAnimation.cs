@@ -32,7 +32,7 @@ namespace Jalraren.Lib.Utility
 			_by			    	= by;
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_from				= _transform.localPosition;
 			_to					= _from + _by;

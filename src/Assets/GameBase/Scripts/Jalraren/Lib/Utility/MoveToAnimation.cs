@@ -44,7 +44,7 @@ namespace Jalraren.Lib.Utility
 			_interpolatorZ      = AnimationCurve.GetInterpolator( easeTypeZ );
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_from				= _transform.localPosition;
 		}

@@ -32,7 +32,7 @@ namespace Jalraren.Lib.Utility
 			_by			    	= by;
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_from				= _actor.transform.localRotation;
 			_to					= _from.eulerAngles + _by;

@@ -32,10 +32,10 @@ namespace Jalraren.Lib.Utility
 			_initEuler			= from;
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_actor.transform.localRotation		= Quaternion.Euler(_initEuler);
-			base.Initalize();
+			base.Initialize();
 		}
     }
 }

@@ -44,7 +44,7 @@ namespace Jalraren.Lib.Utility
 			_interpolatorZ      = AnimationCurve.GetInterpolator( easeTypeZ );
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_from				= _actor.transform.localRotation;
 			_to					= _from.eulerAngles + new Vector3( Mathf.DeltaAngle( _from.eulerAngles.x, _to.x ), Mathf.DeltaAngle( _from.eulerAngles.y, _to.y ), Mathf.DeltaAngle( _from.eulerAngles.z, _to.z ) );

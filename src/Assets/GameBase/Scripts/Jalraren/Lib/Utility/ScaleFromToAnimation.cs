@@ -30,7 +30,7 @@ namespace Jalraren.Lib.Utility
 			_from				= from;
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_transform.localScale 	    = _from;
 		}

@@ -22,7 +22,7 @@ namespace Jalraren.Lib.Utility
 			_to                 = GetFloat() + by;
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_from				= GetFloat();
 			_to					= _from + _by;

@@ -18,7 +18,7 @@ namespace Jalraren.Lib.Utility
 			_from				= from;
 		}
 
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			SetFloat(_from);
 		}

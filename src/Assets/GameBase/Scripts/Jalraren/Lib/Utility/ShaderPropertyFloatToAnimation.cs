@@ -55,7 +55,7 @@ namespace Jalraren.Lib.Utility
 			}
 		}
 		
-		protected override void Initalize()
+		protected override void Initialize()
 		{
 			_from				= GetFloat();
 		}

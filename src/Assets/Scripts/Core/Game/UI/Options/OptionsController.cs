@@ -29,7 +29,7 @@ namespace Jalraren.Game.UI.Options
         public void OnClickBackToTitle()
         {
             // WebViewを閉じる
-            Singleton<WebViewManager>.Instance.DismissAllWevViewDialog();
+            Singleton<WebViewManager>.Instance.DismissAllWebViewDialog();
             Singleton<WebViewManager>.Instance.IsCancel = true;
 
             Singleton<GameAudioManager>.Instance.PlaySE("tap_common");

@@ -25,10 +25,10 @@ namespace Jalraren.Game.UI.Result
         private GameObject _resultWindow;
 
         /// <summary>ベースコルーチン</summary>
-        private Coroutine _baseCcoroutine;
+        private Coroutine _baseCoroutine;
 
         /// <summary>リザルトウィンドウコルーチン</summary>
-        private Coroutine _resultWindowCcoroutine;
+        private Coroutine _resultWindowCoroutine;
 
         void Start()
         {
@@ -48,7 +48,7 @@ namespace Jalraren.Game.UI.Result
             _highScoreWindow = GameObject.Find("HighScoreWindow");
             _resultWindow = GameObject.Find("ResultWindow");
 
-            _baseCcoroutine = StartCoroutine(_startScoreAnimation());
+            _baseCoroutine = StartCoroutine(_startScoreAnimation());
         }
 
         /// <summary>
@@ -56,8 +56,8 @@ namespace Jalraren.Game.UI.Result
         /// </summary>
         IEnumerator _startScoreAnimation()
         {
-            _resultWindowCcoroutine = StartCoroutine(_resultWindow.GetComponent<ResultScoreController>().StartScoreAnimation());
-            yield return _resultWindowCcoroutine;
+            _resultWindowCoroutine = StartCoroutine(_resultWindow.GetComponent<ResultScoreController>().StartScoreAnimation());
+            yield return _resultWindowCoroutine;
 
             _showHighScore();
         }
@@ -67,8 +67,8 @@ namespace Jalraren.Game.UI.Result
         /// </summary>
         private void _stopScoreAnimation()
         {
-            StopCoroutine(_baseCcoroutine);
-            StopCoroutine(_resultWindowCcoroutine);
+            StopCoroutine(_baseCoroutine);
+            StopCoroutine(_resultWindowCoroutine);
 
             _resultWindow.GetComponent<ResultScoreController>().ShowScore();
 

@@ -23,7 +23,7 @@ namespace Jalraren.Game.UI.Result
         private GameObject _bombLeftObject;
 
         /// <summary>難易度補正表示オブジェクト</summary>
-        private GameObject _defficultyRateObject;
+        private GameObject _difficultyRateObject;
 
         /// <summary>トータルスコア表示</summary>
         private UIDigitsController _totalScoreDigits;
@@ -58,9 +58,9 @@ namespace Jalraren.Game.UI.Result
             _bombLeftObject.GetComponent<UIDigitsController>().Value = result.BombsLeftBonus;
             _bombLeftObject.transform.localScale = Vector3.zero;
 
-            _defficultyRateObject = GameObject.Find("DEFFICULTY_RATE_VALUE");
-            _defficultyRateObject.GetComponent<UIDigitsController>().Value = result.DifficultyBonusRate;
-            _defficultyRateObject.transform.localScale = Vector3.zero;
+            _difficultyRateObject = GameObject.Find("DEFFICULTY_RATE_VALUE");
+            _difficultyRateObject.GetComponent<UIDigitsController>().Value = result.DifficultyBonusRate;
+            _difficultyRateObject.transform.localScale = Vector3.zero;
 
             _totalScore = result.TotalScore;
             _totalScoreDigits = GameObject.Find("TOTAL_SCORE_VALUE").GetComponent<UIDigitsController>();
@@ -95,7 +95,7 @@ namespace Jalraren.Game.UI.Result
 
             yield return new WaitForSeconds(_intervalTime);
             Singleton<GameAudioManager>.Instance.PlaySE("score_count");
-            _defficultyRateObject.transform.localScale = _defaultScale;
+            _difficultyRateObject.transform.localScale = _defaultScale;
 
             yield return new WaitForSeconds(_intervalTime);
 
@@ -127,7 +127,7 @@ namespace Jalraren.Game.UI.Result
             _timeLeftObject.transform.localScale = _defaultScale;
             _noContinueObject.transform.localScale = _defaultScale;
             _bombLeftObject.transform.localScale = _defaultScale;
-            _defficultyRateObject.transform.localScale = _defaultScale;
+            _difficultyRateObject.transform.localScale = _defaultScale;
 
             // カウントアップ音を止め、確定音を再生
             Singleton<GameAudioManager>.Instance.StopSE("score_count");

@@ -103,17 +103,17 @@ namespace Jalraren.Game.Field.Character
 		{
 		}
 
-		public void PlayState(string name, int layer = 0, float normailzedTime = 0f)
+		public void PlayState(string name, int layer = 0, float normalizedTime = 0f)
 		{
 			if(_animator != null) {
-				_animator.Play(name, layer, normailzedTime);
+				_animator.Play(name, layer, normalizedTime);
 			}
 		}
 
-		public void SetFloat(string nama, float value)
+		public void SetFloat(string name, float value)
 		{
 			if(_animator != null) {
-				_animator.SetFloat(nama, value);
+				_animator.SetFloat(name, value);
 			}
 		}
 

@@ -52,7 +52,7 @@ namespace Jalraren.Lib.Components
 			}
 		}
 
-		public void DismissAllWevViewDialog()
+		public void DismissAllWebViewDialog()
 		{
 			if (webViewDialogList != null)
 			{
@@ -71,7 +71,7 @@ namespace Jalraren.Lib.Components
 		{
 			if (pauseState)
 			{
-				DismissAllWevViewDialog();
+				DismissAllWebViewDialog();
 			}
 		}
 

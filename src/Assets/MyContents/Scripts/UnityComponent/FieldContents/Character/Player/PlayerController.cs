@@ -83,9 +83,9 @@ namespace Jalraren.Game.Field.Character.Player
             }
         }
 
-        private bool ScreenAjust(ref Vector3 pos)
+        private bool ScreenAdjust(ref Vector3 pos)
         {
-            var isAjust = false;
+            var isAdjusted = false;
 
             var width = 24f;
             var height = 24f;
@@ -93,35 +93,35 @@ namespace Jalraren.Game.Field.Character.Player
             if(pos.x + width > 320f)
             {
                 pos.x = 320f - width;
-                isAjust = true;
+                isAdjusted = true;
             }
 
             if(pos.x - width < -320f)
             {
                 pos.x = -320f + width;
-                isAjust = true;
+                isAdjusted = true;
             }
 
             if(pos.y + height > 568f)
             {
                 pos.y = 568f - height;
-                isAjust = true;
+                isAdjusted = true;
             }
 
-            const int POSY_AJUSTMENT = 150;
-            if(pos.y - height - POSY_AJUSTMENT < -568f)
+            const int POSY_ADJUSTMENT = 150;
+            if(pos.y - height - POSY_ADJUSTMENT < -568f)
             {
-                pos.y = -568f + height + POSY_AJUSTMENT;
-                isAjust = true;
+                pos.y = -568f + height + POSY_ADJUSTMENT;
+                isAdjusted = true;
             }
 
-            return isAjust;
+            return isAdjusted;
         }
 
         protected override void Move()
         {
             var pos = transform.localPosition + _moveVeloctiy;
-            ScreenAjust(ref pos);
+            ScreenAdjust(ref pos);
 
             _rigidbody.MovePosition(pos);
         }
@@ -138,7 +138,7 @@ namespace Jalraren.Game.Field.Character.Player
             StartCoroutine(_playPlayerDeadEffect());
         }
 
-        private void ResetPotistion()
+        private void ResetPosition()
         {
             transform.localPosition = GameConst.PlayerInitPosition;
             if(Time.timeScale != 0)
@@ -151,7 +151,7 @@ namespace Jalraren.Game.Field.Character.Player
 
         public void Restart()
         {
-            ResetPotistion();
+            ResetPosition();
             _canInputControl = true;
             ShotIntervalTime    = 0.034f;
             if(!Singleton<GameStatus>.Instance.Result.IsStopBattle)
@@ -164,7 +164,7 @@ namespace Jalraren.Game.Field.Character.Player
         /// <param name="opponent">ヒットした敵発射物のコライダー</param>
         protected override void OnTriggerEnter2D(Collider2D opponent)
         {
-            if(Status.IsInvicible() || Singleton<GameStatus>.Instance.Result.IsStopBattle || PlayerPrefs.GetInt("IsInvincible") == 1)
+            if(Status.IsInvincible() || Singleton<GameStatus>.Instance.Result.IsStopBattle || PlayerPrefs.GetInt("IsInvincible") == 1)
             {
                 return;
             }
@@ -212,7 +212,7 @@ namespace Jalraren.Game.Field.Character.Player
         private IEnumerator _playPlayerDeadEffect()
         {
             // 暫定で、プレイヤーがリスポーンしたあとに無敵状態にする。
-            Status.SetInvicible(7);
+            Status.SetInvincible(7);
 
             _postEffect.Play("PlayerDeadPreEffect");
 

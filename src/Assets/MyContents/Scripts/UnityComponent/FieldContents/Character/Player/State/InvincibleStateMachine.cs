@@ -13,7 +13,7 @@ namespace Jalraren.Game.Field.Character.Player.State
     public class InvincibleStateMachine : BaseStateMachine
     {
         private PlayerController _player;
-        private float            _startInvicibleTime;
+        private float            _startInvincibleTime;
 
         protected InvincibleStateMachine()
         {
@@ -22,14 +22,14 @@ namespace Jalraren.Game.Field.Character.Player.State
         public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             _player = animator.gameObject.GetComponent<PlayerController>();
-            _startInvicibleTime = _player.Status.InvicibleTime;
+            _startInvincibleTime = _player.Status.InvincibleTime;
         }
 
         public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
-            if(_player.Status.IsInvicible())
+            if(_player.Status.IsInvincible())
             {
-                var rate       = _player.Status.InvicibleTime / _startInvicibleTime;
+                var rate       = _player.Status.InvincibleTime / _startInvincibleTime;
                 animator.speed = AnimationCurve.EaseInOutQuintInterpolator(1, 3, rate);
             }
             else
