@@ -13,7 +13,7 @@ public class UGScreenTouch : MonoBehaviour, IBeginDragHandler,IEndDragHandler,ID
     [SerializeField]
     private float nativeWidth = 640f;
 
-	private Vector2 _presentPos;
+	private Vector2 _previousPos;
 
 	private Vector2 _currentPos;
 
@@ -58,7 +58,7 @@ public class UGScreenTouch : MonoBehaviour, IBeginDragHandler,IEndDragHandler,ID
 
 		_fingerID = ped.pointerId;
 
-		_presentPos = _currentPos = GetScreenToWorld(ped);
+		_previousPos = _currentPos = GetScreenToWorld(ped);
 	}
 
 	public void OnDrag(PointerEventData ped)
@@ -122,7 +122,7 @@ public class UGScreenTouch : MonoBehaviour, IBeginDragHandler,IEndDragHandler,ID
 
 	private void UpdateAxis(PointerEventData ped)
 	{
-		_presentPos = _currentPos;
+		_previousPos = _currentPos;
 
 		_currentPos = GetScreenToWorld(ped);
 

@@ -57,10 +57,10 @@ namespace Jalraren.Lib.Login
 			return job;
 		}
 
-		private static SerializeJob CreateAllAssetProcessJob(IJob traditionJob, IJob daoJob, AsyncJob<IAssetDownloadWaitObject> assetBundleDownloadJob)
+		private static SerializeJob CreateAllAssetProcessJob(IJob initPlayerIDJob, IJob daoJob, AsyncJob<IAssetDownloadWaitObject> assetBundleDownloadJob)
 		{
 			var job = new SerializeJob("AllAssetProcessJob");
-			job.AddJob(new WaitJob(traditionJob, "WaitAssetBundleDownloadJob"));
+			job.AddJob(new WaitJob(initPlayerIDJob, "WaitAssetBundleDownloadJob"));
 			job.AddJob(daoJob);
 			job.AddJob(assetBundleDownloadJob);
 			job.AddJob(new Job(RemoveTrashFiles(), "RemoveTrashFiles"));

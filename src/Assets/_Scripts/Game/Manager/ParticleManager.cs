@@ -25,33 +25,33 @@ namespace Jalraren.Game.Manager
 				go.transform.parent = _defaultParent;
 			}
 			
-			ParticleController chara = go.GetComponent<ParticleController>();
-			if(chara != null){
-				_objects.Add( chara );
+			ParticleController particle = go.GetComponent<ParticleController>();
+			if(particle != null){
+				_objects.Add( particle );
 			}
 			
-			return chara;
+			return particle;
 		}
 		
-		public ParticleController Add(ParticleController character, Transform parent = null)
+		public ParticleController Add(ParticleController particle, Transform parent = null)
 		{
-			return Add(character.gameObject, parent);
+			return Add(particle.gameObject, parent);
 		}
 		
 		public void Remove( GameObject go, bool immediate = false )
 		{
 			// 削除する
-			ParticleController chara = go.GetComponent<ParticleController>();
-			if(chara != null){
-				Remove( chara, immediate );
+			ParticleController particle = go.GetComponent<ParticleController>();
+			if(particle != null){
+				Remove( particle, immediate );
 			}
 			
 		}
 
-		public void Remove( ParticleController character, bool immediate = false )
+		public void Remove( ParticleController particle, bool immediate = false )
 		{
 			// 削除する
-			ParticleController obj = _objects.Where( x => x.Equals( character ) ).FirstOrDefault();
+			ParticleController obj = _objects.Where( x => x.Equals( particle ) ).FirstOrDefault();
 			if(obj != null){
 				_objects.Remove( obj );
 				

@@ -93,10 +93,10 @@ namespace Jalraren.Game.Field.Character
 			var widthHalf = width * 0.5f;
 			var heightHalf = height * 0.5f;
 			var xn = (_currentPosition.x + widthHalf) / width;
-			var xy = (_currentPosition.y + heightHalf) / height;
+			var yn = (_currentPosition.y + heightHalf) / height;
 
 			var rx = ((AnimationCurve.LinearInterpolator(1f, 0f, xn) - 0.5f) * 2f) * _horizontalSlope;
-			var ry = ((AnimationCurve.LinearInterpolator(1f, 0f, xy) - 0.5f) * 2f) * _verticalSlope;
+			var ry = ((AnimationCurve.LinearInterpolator(1f, 0f, yn) - 0.5f) * 2f) * _verticalSlope;
 			transform.localRotation = Quaternion.Euler(ry, rx, 0);
 			foreach(var go in _front)
 			{

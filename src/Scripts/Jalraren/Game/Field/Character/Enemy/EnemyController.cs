@@ -439,15 +439,15 @@ namespace Jalraren.Game.Field.Character.Enemy {
         protected override void Update() {
             base.Update();
             Vector3 center = Vector3.zero;
-            int detectCount = 0;
+            int inactiveCount = 0;
             foreach(GameObject obj in _boidChildren) {
                 if(obj.active) {
                     center += obj.transform.position;
                 } else {
-                    detectCount++;
+                    inactiveCount++;
                 }
             }
-            if(detectCount == _boidChildren.Length) {
+            if(inactiveCount == _boidChildren.Length) {
                 this.Status.SetLife(0);
                 gameObject.SetActive(false);
                 return;
@@ -457,7 +457,7 @@ namespace Jalraren.Game.Field.Character.Enemy {
             }
 
             _targetPosition = _playerController.CanInputControl ? _player.transform.position : _initPosition;
-            center = (center / (_boidChildren.Length - detectCount) + _targetPosition) / 2f;
+            center = (center / (_boidChildren.Length - inactiveCount) + _targetPosition) / 2f;
 
             foreach(GameObject child in _boidChildren) {
                 Vector2 target = (center - child.transform.position).normalized;

@@ -38,10 +38,10 @@ namespace Jalraren.Game.Common
 	
 		protected override void Start()
 		{
-			var durate = _duration * 0.5f;
+			var halfDuration = _duration * 0.5f;
 			_wait = new WaitAnimation(gameObject, _delay);
-			_anim1 = new ShaderPropertyFloatFromToAnimation(gameObject, _propertyName, _from, _to , durate, _easeType);
-			_anim2 = new ShaderPropertyFloatFromToAnimation(gameObject, _propertyName, _to, _from , durate, _easeType);
+			_anim1 = new ShaderPropertyFloatFromToAnimation(gameObject, _propertyName, _from, _to , halfDuration, _easeType);
+			_anim2 = new ShaderPropertyFloatFromToAnimation(gameObject, _propertyName, _to, _from , halfDuration, _easeType);
 			_animation = new SequenceAnimation(new BaseModuleAnimation[]{ _wait, _anim1, _anim2 });
 			Play();
 		}
@@ -56,28 +56,28 @@ namespace Jalraren.Game.Common
 		/// <param name="easeType">Ease type.</param>
 		public void SetParameter(float from, float to, float delay, float duration, EaseType easeType)
 		{
-			var durate = duration * 0.5f; // 往復なのでdurationは半分にして渡す
+			var halfDuration = duration * 0.5f; // 往復なのでdurationは半分にして渡す
 			_from = from;
 			_to = to;
 			_delay = delay;
 			_duration = duration;
 			_easeType = easeType;
 			_wait.ResetParameter(gameObject, delay);
-			_anim1.ResetParameter(gameObject, _propertyName, from, to , durate, easeType);
-			_anim2.ResetParameter(gameObject, _propertyName, to, from , durate, easeType);
+			_anim1.ResetParameter(gameObject, _propertyName, from, to , halfDuration, easeType);
+			_anim2.ResetParameter(gameObject, _propertyName, to, from , halfDuration, easeType);
 		}
 
 		public void SetParameter(Parameter parameter)
 		{
-			var durate = parameter._duration * 0.5f; // 往復なのでdurationは半分にして渡す
+			var halfDuration = parameter._duration * 0.5f; // 往復なのでdurationは半分にして渡す
 			_from = parameter._from;
 			_to = parameter._to;
 			_delay = parameter._delay;
 			_duration = parameter._duration;
 			_easeType = parameter._easeType;
 			_wait.ResetParameter(gameObject, parameter._delay);
-			_anim1.ResetParameter(gameObject, _propertyName, parameter._from, parameter._to , durate, parameter._easeType);
-			_anim2.ResetParameter(gameObject, _propertyName, parameter._to, parameter._from , durate, parameter._easeType);
+			_anim1.ResetParameter(gameObject, _propertyName, parameter._from, parameter._to , halfDuration, parameter._easeType);
+			_anim2.ResetParameter(gameObject, _propertyName, parameter._to, parameter._from , halfDuration, parameter._easeType);
 		}
 
 		public void ResetDefault()

@@ -179,20 +179,20 @@ namespace Jalraren.Game.Field.Character
 
         private void _shot()
         {
-            var bulletFalses = _bullets
+            var inactiveBullets = _bullets
                 .Where(x => !x.gameObject.activeSelf)
                 .ToList();
 
             var current = 0;
-            for(current = 0; current < bulletFalses.Count; ++current)
+            for(current = 0; current < inactiveBullets.Count; ++current)
             {
                 if(current >= _shotPositions.Count)
                 {
                     break;
                 }
 
-                bulletFalses[current].gameObject.SetActive(true);
-                _setBallistic(bulletFalses[current], _shotPositions[current]);
+                inactiveBullets[current].gameObject.SetActive(true);
+                _setBallistic(inactiveBullets[current], _shotPositions[current]);
             }
 
             for(var i = current; i < _shotPositions.Count; ++i)

@@ -82,23 +82,23 @@ namespace Jalraren.Game.Field.Character.Bullet
 
 			if(gameObject.layer == 14) {
 				var initializeScale = (Vector3)Vector2.one;
-				var mullScale = new Vector3(0.3f, 1f);
+				var targetScale = new Vector3(0.3f, 1f);
 
 				this.gameObject.transform.localScale = initializeScale;
 
-				var anim1 = new Lib.Utility.ScaleFromToAnimation(gameObject, initializeScale, mullScale, 0.5f, AnimationCurve.EaseType.Linear);
+				var anim1 = new Lib.Utility.ScaleFromToAnimation(gameObject, initializeScale, targetScale, 0.5f, AnimationCurve.EaseType.Linear);
 
 				anim = new SequenceAnimation(new BaseModuleAnimation[]{ anim1 });
 			}
 			else {
 				var initializeScale = Vector3.zero;
-				var mullScale = this.transform.localScale;
+				var targetScale = this.transform.localScale;
 
 				this.gameObject.transform.localScale = initializeScale;
 
-				var moveAnimation = new Lib.Utility.ScaleFromToAnimation(gameObject, initializeScale, mullScale, 0.2f, AnimationCurve.EaseType.OutQuart);
+				var scaleAnimation = new Lib.Utility.ScaleFromToAnimation(gameObject, initializeScale, targetScale, 0.2f, AnimationCurve.EaseType.OutQuart);
 
-				anim = new SequenceAnimation(new BaseModuleAnimation[]{ moveAnimation });
+				anim = new SequenceAnimation(new BaseModuleAnimation[]{ scaleAnimation });
 			}
 
 			if(_bulletBreakParticleOrigin != null) {
