@@ -41,7 +41,7 @@ namespace Jalraren.Lib.Utility
         /// </summary>
         public bool Create( GameObject go)
         {
-            _object = GameObject.Instantiate(go) as GameObject;
+            _object = GameObject.Instantiate(go);
             _animator = _object.GetComponent<Animator>();
             _animationEventDetector =  _object.GetComponent<AnimationEventDitector>();
 
@@ -83,16 +83,14 @@ namespace Jalraren.Lib.Utility
                 AnimatorStateInfo stateInfo = GetAnimatorStateInfo(_animator, _layerIndex);
                 int frame = Mathf.CeilToInt(stateInfo.length * Application.targetFrameRate);
                 float normalize = stateInfo.normalizedTime - (int)stateInfo.normalizedTime;
-                int current = (int)(frame * normalize);
-                return current;
+                return (int)(frame * normalize);
             }
             return 0;
         }
         public int GetEndFrame() {
             if(_animator != null) {
                 AnimatorStateInfo stateInfo = GetAnimatorStateInfo(_animator, _layerIndex);
-                int frame = Mathf.CeilToInt(stateInfo.length * Application.targetFrameRate);
-                return frame;
+                return Mathf.CeilToInt(stateInfo.length * Application.targetFrameRate);
             }
             return 0;
         }

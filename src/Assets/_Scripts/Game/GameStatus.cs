@@ -68,8 +68,7 @@ namespace Jalraren.Game
 		/// <returns>The selected difficulty.</returns>
 		public Difficulty GetSelectedDifficulty()
 		{
-			Difficulty diff = (Difficulty)PlayerPrefs.GetInt("Selected_Difficulty", (int)Difficulty.Normal);
-			return diff;
+			return (Difficulty)PlayerPrefs.GetInt("Selected_Difficulty", (int)Difficulty.Normal);
 		}
 		#endregion
 	}

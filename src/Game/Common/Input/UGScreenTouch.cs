@@ -138,8 +138,6 @@ public class UGScreenTouch : MonoBehaviour, IBeginDragHandler,IEndDragHandler,ID
 	private Vector2 GetScreenToWorld(PointerEventData ped)
 	{
 		Vector2 position = ped.position;
-		Vector3 worldPos = _destCamera.ScreenToWorldPoint(position);
-
-		return worldPos;
+		return _destCamera.ScreenToWorldPoint(position);
 	}
 }

@@ -229,7 +229,7 @@ namespace Jalraren.Lib.Utility
         /// <summary>
         /// 浮動小数点数に変換
         /// </summary>
-        public override float CastF(float a) { return (float)a; }
+        public override float CastF(float a) { return a; }
 
     }
 }

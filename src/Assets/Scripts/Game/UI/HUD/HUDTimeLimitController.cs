@@ -23,8 +23,7 @@ namespace Jalraren.Game.UI.HUD
 			_minute.Value = (int)(timeLeft / 60);
 			_second.Value = (int)(timeLeft % 60);
 
-			var value = (timeLeft > 0) ? (timeLeft * 100) : (0);
-			_oneOneHundredth.Value = (int)(value);
+			_oneOneHundredth.Value = (int)((timeLeft > 0) ? (timeLeft * 100) : 0);
 
 			//! タイムリミットアラートを表示する条件
 			if( timeLeft <= 10 )

@@ -139,8 +139,6 @@ namespace Jalraren.Game.Field.Effect
                     target.Play();
                 }
             }
-
-            return;
         }
 
         /// <summary>エフェクトテーブルに登録された複数のエフェクトを順番に再生します</summary>

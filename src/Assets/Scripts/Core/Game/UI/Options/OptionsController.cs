@@ -40,9 +40,7 @@ namespace Jalraren.Game.UI.Options
         /// <summary>プライバシーポリシー表示</summary>
         public void ShowPrivacyPolicyView()
         {
-            string templateName = "android_privacypolicy";
-
-            this._openCommonTemplate(templateName);
+            this._openCommonTemplate("android_privacypolicy");
         }
 
         public void ShowTermOfUseView()
@@ -52,9 +50,7 @@ namespace Jalraren.Game.UI.Options
         /// <summary>Use of Legendが利用しているオープンソースソフト表示</summary>
         public void ShowUseOfLegend()
         {
-            string templateName = "android_licence";
-
-            this._openOriginalTemplate(templateName);
+            this._openOriginalTemplate("android_licence");
         }
 
         /// <summary>あそびかたを見る</summary>

@@ -196,21 +196,21 @@ namespace Jalraren.Game.Field.Character.Enemy {
             Transform NormalMaps = null;
             if (_isDistortionAnimation) {
                 NormalMaps = GameObject.Find("NormalMaps").transform;
-                _distortionSprite = Instantiate(_distortionOrigin.gameObject) as GameObject;
+                _distortionSprite = Instantiate(_distortionOrigin.gameObject);
                 _distortionSprite.transform.SetParent(NormalMaps);
                 _distortionSprite.SetActive(false);
             }
 
-            GameObject effect = Instantiate(_burstParticleOrigin.gameObject) as GameObject;
+            GameObject effect = Instantiate(_burstParticleOrigin.gameObject);
             effect.transform.Identity();
             _burstParticle = effect.GetComponent<ParticleSystem>();
             _burstParticle.startColor = new Color(UnityEngine.Random.Range(0, 1F), UnityEngine.Random.Range(0, 1F), UnityEngine.Random.Range(0, 1F));
             effect.SetActive(false);
-            effect = Instantiate(_hitParticleOrigin.gameObject) as GameObject;
+            effect = Instantiate(_hitParticleOrigin.gameObject);
             effect.transform.Identity();
             _hitParticle = effect.GetComponent<ParticleSystem>();
             effect.SetActive(false);
-            effect = Instantiate(_hitBombParticleOrigin.gameObject) as GameObject;
+            effect = Instantiate(_hitBombParticleOrigin.gameObject);
             effect.transform.Identity();
             _hitBombParticle = effect.GetComponent<ParticleSystem>();
             effect.SetActive(false);
@@ -394,9 +394,8 @@ namespace Jalraren.Game.Field.Character.Enemy {
             _burstParticle.gameObject.SetActive(true);
             _burstParticle.transform.position = new Vector3(transform.position.x, transform.position.y, -1);
             _burstParticle.startColor = particleColor;
-            ParticleSystem[] burstParticleChildrenArray = _burstParticle.GetComponentsInChildren<ParticleSystem>(true);
-            foreach (ParticleSystem burstParticleChildren in burstParticleChildrenArray) {
-                burstParticleChildren.startColor = particleColor;
+            foreach (ParticleSystem burstParticleChild in _burstParticle.GetComponentsInChildren<ParticleSystem>(true)) {
+                burstParticleChild.startColor = particleColor;
             }
             _burstParticle.Play();
         }
@@ -481,7 +480,7 @@ namespace Jalraren.Game.Field.Character.Enemy {
                     Vector3 subjectPosition = subject.transform.position;
                     Vector2 dist = childPosition - subjectPosition;
                     if(dist.magnitude < _boidDistance) {
-                        childRigid.velocity = (velocity.normalized + (Vector2)dist.normalized) / 2 * childRigid.velocity.magnitude;
+                        childRigid.velocity = (velocity.normalized + dist.normalized) / 2 * childRigid.velocity.magnitude;
                     }
                 }
             }

@@ -56,8 +56,7 @@ namespace Jalraren.Lib.Components
 		{
 			if (webViewDialogList != null)
 			{
-				int cnt = webViewDialogList.Count;
-				for (int i = cnt - 1; i >= 0; --i)
+				for (int i = webViewDialogList.Count - 1; i >= 0; --i)
 				{
 					webViewDialogList[i].Dismiss();
 				}

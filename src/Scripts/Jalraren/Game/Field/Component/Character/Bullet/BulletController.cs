@@ -102,7 +102,7 @@ namespace Jalraren.Game.Field.Character.Bullet
 			}
 
 			if(_bulletBreakParticleOrigin != null) {
-				var particle = GameObject.Instantiate(_bulletBreakParticleOrigin.gameObject) as GameObject;
+				var particle = GameObject.Instantiate(_bulletBreakParticleOrigin.gameObject);
 				particle.transform.parent = this.transform.parent;
 				particle.transform.Identity();
 				particle.transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -1f);
